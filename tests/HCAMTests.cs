@@ -1,0 +1,148 @@
+using System;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml;
+using HCAM;
+using Xunit;
+
+namespace Tests
+{
+    public class HCAMTests
+    {
+        //Sequenza d'esempio del README (ubiquitina): i dati segnaposto di S0, H0 e L0 vi trovano un riscontro
+        const string Ubiquitina = "MQIFVKTLTGKTITLEVEPSDTIENVKAKIQDKEGIPPDQQRLIFAGKQLEDGRTLSDYNIQKESTLHLVLRLRGG";
+        readonly string Predizioni;
+
+        public HCAMTests()
+        {
+            Ambiente.NuovaCartella();
+            Predizioni = HCAM.Properties.Settings.Default.PredizioniConnectionString;
+        }
+
+        [Fact]
+        public void Predizione_dalla_finestra_salvata_e_mostrata()
+        {
+            Input finestra = new Input();
+            try
+            {
+                finestra.Show();
+                finestra.nome.Text = "TestUbiquitina";
+                finestra.sequenza.Text = Ubiquitina;
+                finestra.avvia.PerformClick();
+
+                var righe = Ambiente.Query(Predizioni,
+                    "SELECT Amino, Strand, Helix, Loops, Prediz_T, Prediz_TC, Prediz_TCP FROM TestUbiquitina ORDER BY Indice");
+                Assert.Equal(Ubiquitina, string.Concat(righe.Select(r => r[0])));
+                foreach (int i in new[] { 41, 42, 43 })
+                    Assert.Equal(new object[] { "S", "O", "O", "Strand", "Strand", "Strand" }, righe[i].Skip(1));
+                foreach (int i in new[] { 64, 65, 66, 67 })
+                    Assert.Equal(new object[] { "O", "H", "O", "Helix", "Helix", "Helix" }, righe[i].Skip(1));
+                Assert.Equal("L", righe[47][3]);
+                //La coppia RG (73-74) è sempre Loop
+                foreach (int i in new[] { 73, 74 })
+                    Assert.Equal(new object[] { "Loop", "Loop", "Loop" }, righe[i].Skip(4));
+
+                //La finestra dei risultati mostra la stessa predizione e la media mobile su cinque residui
+                DataTable tabella = (DataTable)Application.OpenForms.OfType<Interfaccia>().Single().griglia.DataSource;
+                Assert.Equal(righe.Select(r => r[4]), tabella.Rows.Cast<DataRow>().Select(r => r["Sec. Str."]));
+                Assert.Equal(1.98, tabella.Rows[2]["Hp"]);   //(1.9 - 3.5 + 4.5 + 2.8 + 4.2) / 5
+                Assert.Equal(-1.2, tabella.Rows[73]["Hp"]);  //(-4.5 + 3.8 - 4.5 - 0.4 - 0.4) / 5
+                foreach (int i in new[] { 0, 1, 74, 75 })
+                    Assert.Equal(DBNull.Value, tabella.Rows[i]["Hp"]);
+            }
+            finally
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+                    f.Close();
+            }
+        }
+
+        [Fact]
+        public void Scala_Kyte_Doolittle_valori_e_polarita()
+        {
+            Program.FileIdro();
+            XmlDocument scala = new XmlDocument();
+            scala.Load("ScalaKyteDoolittle.xml");
+            Assert.Equal(20, scala.DocumentElement.ChildNodes.Count);
+
+            Tabella tabella = new Tabella();
+            DataTable t = new DataTable();
+            t.Columns.Add("No.", typeof(int));
+            t.Columns.Add("aa", typeof(char));
+            t.Columns.Add("ValIdro", typeof(double));
+            tabella.FillSequenceRows(t, "IAGPKRW");
+            tabella.ValoriIdro(t);
+            Assert.Equal(new[] { 4.5, 1.8, -0.4, -1.6, -3.9, -4.5, -0.9 }, t.Rows.Cast<DataRow>().Select(r => (double)r["ValIdro"]));
+
+            string[] polari = new string[7];
+            tabella.Bipolari(polari, "IAGPKRW");
+            Assert.Equal(new[] { "N", "N", "N", "R", "P", "P", "N" }, polari);
+        }
+
+        static string Cerca(Action<double[], string[]> pattern, params double[] idro)
+        {
+            string[] sequenza = new string[idro.Length];
+            pattern(idro, sequenza);
+            return string.Concat(sequenza);
+        }
+
+        [Fact]
+        public void Patterns_trovano_solo_il_proprio_profilo()
+        {
+            double[] strand = { -2.24, -0.64, 0.62, 1.68, 2.5 };
+            Assert.Equal("OSSSO", Cerca(Patterns.Strand, strand));
+            Assert.Equal("OHHHHO", Cerca(Patterns.Helix, -2.48, -1.02, -0.88, 0.58, 1.58, 2.48));
+            Assert.Equal("OLLLO", Cerca(Patterns.Loop, 0.96, -0.64, -0.44, -1.5, -0.5));
+
+            Assert.Equal("OOOOO", Cerca(Patterns.Helix, strand));
+            Assert.Equal("OOOOO", Cerca(Patterns.Loop, strand));
+            Assert.Equal("OOOOO", Cerca(Patterns.Strand, 0, 0, 0, 0, 0));
+        }
+
+        [Fact]
+        public void Pulitura_delle_tre_predizioni()
+        {
+            foreach (Action<string[]> pulitura in new Action<string[]>[] { Prediction.Pulitura, Prediction2.Pulitura, Prediction3.Pulitura })
+            {
+                string[] predic = "O Helix Helix Helix O Strand Strand O Loop O Loop Loop O Loop Loop O Helix Helix Helix Helix O".Split(' ');
+                pulitura(predic);
+                Assert.Equal("O O O O O O O O O O Loop Loop Loop Loop Loop O Helix Helix Helix Helix O", string.Join(" ", predic));
+            }
+        }
+
+        [Fact]
+        public void Palindromi_delle_tre_predizioni()
+        {
+            const string proteina = "KKGGKKKKPKKPKKKGASKKK";
+            foreach (Action<string, string[], string[]> palindrome in
+                new Action<string, string[], string[]>[] { Prediction.Palindrome, Prediction2.Palindrome, Prediction3.Palindrome })
+            {
+                foreach (string loop in new[] { "O", "L" })
+                {
+                    string[] predic = Enumerable.Repeat("O", proteina.Length).ToArray();
+                    palindrome(proteina, predic, Enumerable.Repeat(loop, proteina.Length - 4).ToArray());
+                    //GG, P..P e, solo fuori da un loop già trovato, GA seguito da S
+                    string atteso = loop == "O" ? "..LL....LLLL...LLL..." : "..LL....LLLL.........";
+                    Assert.Equal(atteso, string.Concat(predic.Select(p => p == "Loop" ? "L" : ".")));
+                }
+            }
+        }
+
+        [Fact]
+        public void Stampa_salva_senza_SHL_le_prime_e_le_ultime_due_righe()
+        {
+            string[] pred = { "Loop", "Loop", "Strand", "Helix", "O", "O" };
+            Stampa.DataBase("TestStampa", "ACDEFGHI", new string[4], new string[4], new string[4], new string[8], new string[8], new string[8]);
+            Stampa.DataBase("TestStampa", "KLMNPQ", new[] { "S", "O" }, new[] { "O", "H" }, new[] { "L", "O" }, pred, pred, pred);
+
+            //La tabella con lo stesso nome viene sostituita
+            var righe = Ambiente.Query(Predizioni, "SELECT Indice, Amino, Strand, Helix, Loops, Prediz_T FROM TestStampa ORDER BY Indice");
+            Assert.Equal(6, righe.Count);
+            foreach (int i in new[] { 0, 1, 4, 5 })
+                Assert.Equal(new object[] { DBNull.Value, DBNull.Value, DBNull.Value }, righe[i].Skip(2).Take(3));
+            Assert.Equal(new object[] { 2, "M", "S", "O", "L", "Strand" }, righe[2]);
+            Assert.Equal(new object[] { 3, "N", "O", "H", "O", "Helix" }, righe[3]);
+        }
+    }
+}
