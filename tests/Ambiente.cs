@@ -27,12 +27,11 @@ namespace Tests
                 impostazioni[valore.Name] = valore.Value.ValueXml.InnerText;
         }
 
-        public static string NuovaCartella()
+        public static void NuovaCartella()
         {
             string cartella = Path.Combine(Path.GetTempPath(), "hcam-test-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(cartella);
             Directory.SetCurrentDirectory(cartella);
-            return cartella;
         }
 
         public static List<object[]> Query(string connessione, string sql)

@@ -32,18 +32,13 @@ namespace Tests
             return predizione;
         }
 
-        //Salva con HCAM la tabella P<Protein>: nelle posizioni date, la predizione data
-        static void SalvaPredizione(string nome, string sequenza, params object[] posizioniPredizioni)
+        //Salva con HCAM la tabella P<Protein>: la predizione in lettere (H, L, S, O), poi O fino alla fine
+        void SalvaPredizione(string lettere)
         {
-            string[] pred = Enumerable.Repeat("O", sequenza.Length).ToArray();
-            for (int k = 0; k < posizioniPredizioni.Length; k += 2)
-            {
-                string p = (string)posizioniPredizioni[k + 1];
-                for (int j = 0; j < p.Length; j++)
-                    pred[(int)posizioniPredizioni[k] + j] = p[j] == 'H' ? "Helix" : p[j] == 'L' ? "Loop" : p[j] == 'S' ? "Strand" : "O";
-            }
-            string[] shl = Enumerable.Repeat("O", sequenza.Length - 4).ToArray();
-            HCAM.Stampa.DataBase(nome, sequenza, shl, shl, shl, pred, pred, pred);
+            string[] pred = lettere.PadRight(Proteina.Length, 'O')
+                .Select(c => c == 'H' ? "Helix" : c == 'L' ? "Loop" : c == 'S' ? "Strand" : "O").ToArray();
+            string[] shl = Enumerable.Repeat("O", Proteina.Length - 4).ToArray();
+            HCAM.Stampa.DataBase("P" + proteina, Proteina, shl, shl, shl, pred, pred, pred);
         }
 
         static string Intestazione()
@@ -54,7 +49,7 @@ namespace Tests
         [Fact]
         public void Filtra_tiene_il_miglior_hit_e_scrive_i_risultati()
         {
-            SalvaPredizione("P" + proteina, Proteina, 5, Predici("KLVTIE"), 12, Predici("TNPKP"));
+            SalvaPredizione("OOOOO" + Predici("KLVTIE") + "O" + Predici("TNPKP"));
             Directory.CreateDirectory(proteina);
             File.WriteAllText(Path.Combine(proteina, "PartialResults-S-" + proteina + ".txt"), Intestazione() +
                 "SPIS:5 SMI:KTLTGK IDBB:901 PDB:9ABC SPMS:12 Len:6 Score:0.8 Matches: 3 4 \n" +
@@ -119,7 +114,7 @@ namespace Tests
             //Frammento di 8 residui: le prime 3 posizioni salvate discordano dalla sua predizione
             string frammento = Predici("KLVTIEGR");
             string discorde = string.Concat(frammento.Take(3).Select(c => c == 'L' ? 'S' : 'L')) + frammento.Substring(3);
-            SalvaPredizione("P" + proteina, Proteina, 2, discorde);
+            SalvaPredizione("OO" + discorde);
 
             Hits lungo = Hit(2, 901, 1);
             lungo.sequenza = "FVKTLTGK";
