@@ -129,6 +129,72 @@ namespace Tests
             }
         }
 
+        static string[] Stati(string stati)
+        {
+            return stati.Select(c => c.ToString()).ToArray();
+        }
+
+        //Blocchi delle tre predizioni di HCAM e di quella che BBSP usa in HCAMod
+        [Fact]
+        public void Blocchi_fino_all_ultima_posizione()
+        {
+            Program.FileIdro();   //Prediction3 legge la polarità dalla scala
+            //Blocco S-H con un sottogruppo L in coda, poi blocco S-H-L: entrambi arrivano all'ultima posizione
+            foreach (string loop in new[] { "OOOOOLLL", "OLLLLLLL" })
+                foreach (var blocchi in new Action<string[], string[], string[], string, string[]>[] {
+                    Prediction.Blocchi, Prediction2.Blocchi, Prediction3.Blocchi, BBSP.Prediction.Blocchi })
+                {
+                    string[] predic = Enumerable.Repeat("O", 12).ToArray();
+                    blocchi(Stati("OSSSSSSS"), Stati("OHHHHHHH"), Stati(loop), "MKTAYIAKQRQI", predic);
+                    Assert.DoesNotContain("O", predic.Skip(3).Take(7));
+                }
+        }
+
+        [Fact]
+        public void Sottogruppi_ripartono_dalla_scelta_del_blocco()
+        {
+            Program.FileIdro();
+            //Il primo e il terzo sottogruppo cambiano la scelta del blocco, il secondo no; in SL il primo ha la tripla critica KAK
+            const string sottogruppi = "OxxxxOOxxxxOOxxxxOOO";
+            const string SH_SL = "MFTWKAKLDNPQWYSCSCEMLTPD", HL = "RQFVHIDGMVDMINKWHAQPQTHP";
+            var metodi = new Action<int, int, string, string[], string[]>[][] {
+                new Action<int, int, string, string[], string[]>[] { Prediction.PunteggioSH, Prediction.PunteggioSL, Prediction.PunteggioHL },
+                new Action<int, int, string, string[], string[]>[] { Prediction2.PunteggioSH, Prediction2.PunteggioSL, Prediction2.PunteggioHL },
+                new Action<int, int, string, string[], string[]>[] { Prediction3.PunteggioSH, Prediction3.PunteggioSL, Prediction3.PunteggioHL },
+                new Action<int, int, string, string[], string[]>[] { BBSP.Prediction.PunteggioSH, BBSP.Prediction.PunteggioSL, BBSP.Prediction.PunteggioHL } };
+            foreach (var punteggio in metodi)
+                for (int m = 0; m < 3; m++)
+                {
+                    string[] predic = Enumerable.Repeat("O", 24).ToArray();
+                    punteggio[m](2, 21, m < 2 ? SH_SL : HL, predic, Stati(sottogruppi.Replace('x', "LHS"[m])));
+                    Assert.Equal("x=x", string.Concat(new[] { 3, 9, 15 }.Select(p => predic[p] == predic[2] ? "=" : "x")));
+                }
+        }
+
+        [Fact]
+        public void Blocco_vuoto_senza_punteggi_resta_nella_sequenza()
+        {
+            Program.FileIdro();
+            //Senza conteggi per la tripla WWW i punteggi sono tutti zero: il blocco si allarga fino a tutta la sequenza
+            string pattern = HCAM.Properties.Settings.Default.PatternConnectionString;
+            const string nascondi = "UPDATE Strand_W SET triple = '{1}' WHERE triple = '{0}'; UPDATE Helix_W SET triple = '{1}' WHERE triple = '{0}'; " +
+                "UPDATE Loop_W SET triple = '{1}' WHERE triple = '{0}'";
+            Ambiente.Query(pattern, string.Format(nascondi, "WWW", "www"));
+            try
+            {
+                foreach (Action<string, string[]> vuoti in new Action<string, string[]>[] { Prediction.BlocchiVuoti, Prediction2.BlocchiVuoti, Prediction3.BlocchiVuoti })
+                {
+                    string[] predic = Enumerable.Repeat("O", 6).ToArray();
+                    vuoti("WWWWWW", predic);
+                    Assert.All(predic, p => Assert.Equal("O", p));
+                }
+            }
+            finally
+            {
+                Ambiente.Query(pattern, string.Format(nascondi, "www", "WWW"));
+            }
+        }
+
         [Fact]
         public void Stampa_salva_senza_SHL_le_prime_e_le_ultime_due_righe()
         {

@@ -315,7 +315,7 @@ namespace HCAM
                 m = h = 0;
                 if (Strand[j] == "S" && Helix[j] == "H" && Loop[j] == "O")  //S-H
                 {
-                    while (Strand[j] == "S" && Helix[j] == "H" && Predic[j + 2] == "O")
+                    while (j < Strand.Length && Strand[j] == "S" && Helix[j] == "H" && Predic[j + 2] == "O")
                     {
                         if (h == 0) h = j;
                         j++;
@@ -339,7 +339,7 @@ namespace HCAM
                 m = h = 0;
                 if (Strand[j] == "S" && Helix[j] == "O" && Loop[j] == "L")  //S-L
                 {
-                    while (Strand[j] == "S" && Loop[j] == "L" && Predic[j + 2] == "O")
+                    while (j < Strand.Length && Strand[j] == "S" && Loop[j] == "L" && Predic[j + 2] == "O")
                     {
                         if (h == 0) h = j;
                         j++;
@@ -361,7 +361,7 @@ namespace HCAM
                 m = h = 0;
                 if (Strand[j] == "O" && Helix[j] == "H" && Loop[j] == "L")  //H-L
                 {
-                    while (Helix[j] == "H" && Loop[j] == "L" && Predic[j + 2] == "O")
+                    while (j < Strand.Length && Helix[j] == "H" && Loop[j] == "L" && Predic[j + 2] == "O")
                     {
                         if (h == 0) h = j;
                         j++;
@@ -388,20 +388,21 @@ namespace HCAM
                     {
                         if (h == 0) h = j;
                         j++;
+                        if (j == Strand.Length) break;
                         if (Helix[j] == "O")
                         {
                             k = 2;
-                            while (Strand[j] == "S" && Loop[j] == "L" && Predic[j + 2] == "O") j++;
+                            while (j < Strand.Length && Strand[j] == "S" && Loop[j] == "L" && Predic[j + 2] == "O") j++;
                         }
                         else if (Strand[j] == "O")
                         {
                             k = 1;
-                            while (Helix[j] == "H" && Loop[j] == "L" && Predic[j + 2] == "O") j++;
+                            while (j < Strand.Length && Helix[j] == "H" && Loop[j] == "L" && Predic[j + 2] == "O") j++;
                         }
                         else if (Loop[j] == "O")
                         {
                             k = 3;
-                            while (Strand[j] == "S" && Helix[j] == "H" && Predic[j + 2] == "O") j++;
+                            while (j < Strand.Length && Strand[j] == "S" && Helix[j] == "H" && Predic[j + 2] == "O") j++;
                         }
                     }
                 }
@@ -492,7 +493,8 @@ namespace HCAM
             for (lp = prima_pos; lp <= ultima_pos; lp++)
             {
                 lh = k_loop = 0;
-                while (Loop[lp - 2] == "L" && lp <= ultima_pos)
+                scelta_Loop = scelta;
+                while (lp <= ultima_pos && Loop[lp - 2] == "L")
                 {
                     if (k_loop == 0) k_loop = lp;
                     lp++;
@@ -561,7 +563,9 @@ namespace HCAM
             for (lp = prima_pos; lp <= ultima_pos; lp++)
             {
                 lh = k_loop = 0;
-                while (Helix[lp - 2] == "H" && lp <= ultima_pos)
+                scelta_S = scelta;
+                i = 0;
+                while (lp <= ultima_pos && Helix[lp - 2] == "H")
                 {
                     if (k_loop == 0) k_loop = lp;
                     lp++;
@@ -663,7 +667,8 @@ namespace HCAM
             for (lp = prima_pos; lp <= ultima_pos; lp++)
             {
                 lh = k_strand = 0;
-                while (Strand[lp - 2] == "S" && lp <= ultima_pos)
+                scelta_H = scelta;
+                while (lp <= ultima_pos && Strand[lp - 2] == "S")
                 {
                     if (k_strand == 0) k_strand = lp;
                     lp++;
@@ -1058,16 +1063,16 @@ namespace HCAM
                         scelta = "Loop";
                 }
             }
-            if (scelta == "O")
+            if (scelta == "O" && ultima_pos - prima_pos < Predic.Length - 1)
             {
                 //COSI DA CERCARE IN PIÚ
                 if (prima_pos == 0)
                 {
-                    PunteggioSHL(prima_pos, ultima_pos + 2, proteina, Predic);
+                    PunteggioSHL(prima_pos, Math.Min(ultima_pos + 2, Predic.Length - 1), proteina, Predic);
                 }
                 else if (ultima_pos == Predic.Length - 1)
                 {
-                    PunteggioSHL(prima_pos - 2, ultima_pos, proteina, Predic);
+                    PunteggioSHL(Math.Max(prima_pos - 2, 0), ultima_pos, proteina, Predic);
                 }
                 else
                     PunteggioSHL(prima_pos - 1, ultima_pos + 1, proteina, Predic);

@@ -388,7 +388,7 @@ namespace BBSP
 
                 if (Strand[i] == "S" && Helix[i] == "H" && Loop[i] == "O")
                 {
-                    while (Strand[i] == "S" && Helix[i] == "H" && Predic[i + 2] == "O")
+                    while (i < Strand.Length && Strand[i] == "S" && Helix[i] == "H" && Predic[i + 2] == "O")
                     {
                         if (prima == 0)
                             prima = i;
@@ -416,7 +416,7 @@ namespace BBSP
                 ultima = prima = 0;
                 if (Strand[i] == "S" && Helix[i] == "O" && Loop[i] == "L")
                 {
-                    while (Strand[i] == "S"  && Loop[i] == "L" && Predic[i + 2] == "O")
+                    while (i < Strand.Length && Strand[i] == "S"  && Loop[i] == "L" && Predic[i + 2] == "O")
                     {
                         if (prima == 0)
                             prima = i;
@@ -444,7 +444,7 @@ namespace BBSP
                 ultima = prima = 0;
                 if (Strand[i] == "O" && Helix[i] == "H" && Loop[i] == "L")
                 {
-                    while (Helix[i] == "H" && Loop[i] == "L" && Predic[i + 2] == "O")
+                    while (i < Strand.Length && Helix[i] == "H" && Loop[i] == "L" && Predic[i + 2] == "O")
                     {
                         if (prima == 0)
                             prima = i;
@@ -478,22 +478,24 @@ namespace BBSP
                         if (prima == 0)
                             prima = i;
                         i++;
+                        if (i == Strand.Length)
+                            break;
                         if (Helix[i] == "O")
                         {
                             controllo = 2;
-                            while (Strand[i] == "S" && Loop[i] == "L" && Predic[i + 2] == "O")
+                            while (i < Strand.Length && Strand[i] == "S" && Loop[i] == "L" && Predic[i + 2] == "O")
                                 i++;
                         }
                         else if (Strand[i] == "O")
                         {
                             controllo = 1;
-                            while (Helix[i] == "H" && Loop[i] == "L" && Predic[i + 2] == "O")
+                            while (i < Strand.Length && Helix[i] == "H" && Loop[i] == "L" && Predic[i + 2] == "O")
                                 i++;
                         }
                         else if (Loop[i] == "O")
                         {
                             controllo = 3;
-                            while (Strand[i] == "S" && Helix[i] == "H" && Predic[i + 2] == "O")
+                            while (i < Strand.Length && Strand[i] == "S" && Helix[i] == "H" && Predic[i + 2] == "O")
                                 i++;
                         }
 
@@ -604,8 +606,9 @@ namespace BBSP
             for (i = prima_pos; i <= ultima_pos; i++)
             {
                 inizio = fine = 0;
+                tripla = struttura;
 
-                while (Loop[i - 2] == "L" && i <= ultima_pos)
+                while (i <= ultima_pos && Loop[i - 2] == "L")
                 {
                     if (inizio == 0)
                         inizio = i;
@@ -685,8 +688,10 @@ namespace BBSP
             for (i = prima_pos; i <= ultima_pos; i++)
             {
                 inizio = fine = 0;
+                tripla = struttura;
+                condizione = 0;
 
-                while (Helix[i - 2] == "H" && i <= ultima_pos)
+                while (i <= ultima_pos && Helix[i - 2] == "H")
                 {
                     if (inizio == 0)
                         inizio = i;
@@ -801,8 +806,9 @@ namespace BBSP
             for (i = prima_pos; i <= ultima_pos; i++)
             {
                 inizio = fine = 0;
+                tripla = struttura;
 
-                while (Strand[i - 2] == "S" && i <= ultima_pos)
+                while (i <= ultima_pos && Strand[i - 2] == "S")
                 {
                     if (inizio == 0)
                         inizio = i;

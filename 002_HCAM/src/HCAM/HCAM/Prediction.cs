@@ -336,7 +336,7 @@ namespace HCAM
                 fine_blocco = inizio_blocco = 0;
                 if (Strand[i] == "S" && Helix[i] == "H" && Loop[i] == "O")
                 {
-                    while (Strand[i] == "S" && Helix[i] == "H" && Predic[i + 2] == "O")
+                    while (i < Strand.Length && Strand[i] == "S" && Helix[i] == "H" && Predic[i + 2] == "O")
                     {
                         if (inizio_blocco == 0)
                             inizio_blocco = i;
@@ -360,7 +360,7 @@ namespace HCAM
                 fine_blocco = inizio_blocco = 0;
                 if (Strand[i] == "S" && Helix[i] == "O" && Loop[i] == "L")
                 {
-                    while (Strand[i] == "S" && Loop[i] == "L" && Predic[i + 2] == "O")
+                    while (i < Strand.Length && Strand[i] == "S" && Loop[i] == "L" && Predic[i + 2] == "O")
                     {
                         if (inizio_blocco == 0)
                             inizio_blocco = i;
@@ -385,7 +385,7 @@ namespace HCAM
                 fine_blocco = inizio_blocco = 0;
                 if (Strand[i] == "O" && Helix[i] == "H" && Loop[i] == "L")
                 {
-                    while (Helix[i] == "H" && Loop[i] == "L" && Predic[i + 2] == "O")
+                    while (i < Strand.Length && Helix[i] == "H" && Loop[i] == "L" && Predic[i + 2] == "O")
                     {
                         if (inizio_blocco == 0)
                             inizio_blocco = i;
@@ -415,22 +415,24 @@ namespace HCAM
                         if (inizio_blocco == 0)
                             inizio_blocco = i;
                         i++;
+                        if (i == Strand.Length)
+                            break;
                         if (Helix[i] == "O")
                         {
                              valueHLD = 2;
-                            while (Strand[i] == "S" && Loop[i] == "L" && Predic[i + 2] == "O")
+                            while (i < Strand.Length && Strand[i] == "S" && Loop[i] == "L" && Predic[i + 2] == "O")
                                 i++;
                         }
                         else if (Strand[i] == "O")
                         {
                             valueHLD = 1;
-                            while (Helix[i] == "H" && Loop[i] == "L" && Predic[i + 2] == "O")
+                            while (i < Strand.Length && Helix[i] == "H" && Loop[i] == "L" && Predic[i + 2] == "O")
                                 i++;
                         }
                         else if (Loop[i] == "O")
                         {
                             valueHLD = 3;
-                            while (Strand[i] == "S" && Helix[i] == "H" && Predic[i + 2] == "O")
+                            while (i < Strand.Length && Strand[i] == "S" && Helix[i] == "H" && Predic[i + 2] == "O")
                                 i++;
                         }
                     }
@@ -532,7 +534,8 @@ namespace HCAM
             for (i = prima_pos; i <= ultima_pos; i++)
             {
                 fine = inizio = 0;
-                while (Loop[i - 2] == "L" && i <= ultima_pos)
+                scelta2 = scelta;
+                while (i <= ultima_pos && Loop[i - 2] == "L")
                 {
                     if (inizio == 0)
                         inizio = i;
@@ -613,7 +616,9 @@ namespace HCAM
             for (i = prima_pos; i <= ultima_pos; i++)
             {
                 fine = inizio = 0;
-                while (Helix[i - 2] == "H" && i <= ultima_pos)
+                scelta2 = scelta;
+                valuexset = 0;
+                while (i <= ultima_pos && Helix[i - 2] == "H")
                 {
                     if (inizio == 0)
                         inizio = i;
@@ -732,7 +737,8 @@ namespace HCAM
             for (i = prima_pos; i <= ultima_pos; i++)
             {
                 fine = inizio = 0;
-                while (Strand[i - 2] == "S" && i <= ultima_pos)
+                scelta2 = scelta;
+                while (i <= ultima_pos && Strand[i - 2] == "S")
                 {
                     if (inizio == 0)
                         inizio = i;
@@ -1066,13 +1072,13 @@ namespace HCAM
                 }
             }
 
-            if (scelta == "O")
+            if (scelta == "O" && ultima_pos - prima_pos < Predic.Length - 1)
             {
                 if (prima_pos == 0)
-                    PunteggioSHL(prima_pos, ultima_pos + 2, proteina, Predic);
+                    PunteggioSHL(prima_pos, Math.Min(ultima_pos + 2, Predic.Length - 1), proteina, Predic);
 
                 else if (ultima_pos == Predic.Length - 1)
-                    PunteggioSHL(prima_pos - 2, ultima_pos, proteina, Predic);
+                    PunteggioSHL(Math.Max(prima_pos - 2, 0), ultima_pos, proteina, Predic);
                 else
                     PunteggioSHL(prima_pos - 1, ultima_pos + 1, proteina, Predic);
             }

@@ -237,7 +237,7 @@ namespace HCAM
                 //Helix-Strand
                 if (Strand[i] == "S" && Helix[i] == "H" && Loop[i] == "O")
                 {
-                    while (Strand[i] == "S" && Helix[i] == "H"  && Predic[i + 2] == "O")
+                    while (i < Strand.Length && Strand[i] == "S" && Helix[i] == "H"  && Predic[i + 2] == "O")
                     {
                         if (inizio == 0) { inizio = i;}
                         i++;
@@ -252,7 +252,7 @@ namespace HCAM
                 fine = inizio = 0;
                 if (Strand[i] == "S" && Helix[i] == "O" && Loop[i] == "L")
                 {
-                    while (Strand[i] == "S" && Loop[i] == "L" && Predic[i + 2] == "O")
+                    while (i < Strand.Length && Strand[i] == "S" && Loop[i] == "L" && Predic[i + 2] == "O")
                     {
                         if (inizio == 0) { inizio = i; }
                         i++;
@@ -269,7 +269,7 @@ namespace HCAM
                 if (Strand[i] == "O" && Helix[i] == "H" && Loop[i] == "L")
                 {
                    
-                    while (Helix[i] == "H" && Loop[i] == "L" && Predic[i + 2] == "O")
+                    while (i < Strand.Length && Helix[i] == "H" && Loop[i] == "L" && Predic[i + 2] == "O")
                     {
                         if (inizio == 0) { inizio = i; }
                         i++;
@@ -291,10 +291,11 @@ namespace HCAM
                     {
                         if (inizio == 0) { inizio = i; }
                         i++;
+                        if (i == Strand.Length) break;
 
-                        if (Helix[i] == "O") { combinazione = 2; while (Strand[i] == "S" && Loop[i] == "L" && Predic[i + 2] == "O") i++; }
-                        else if (Strand[i] == "O") { combinazione = 1; while (Helix[i] == "H" && Loop[i] == "L" && Predic[i + 2] == "O") i++; }
-                        else if (Loop[i] == "O") { combinazione = 3; while (Strand[i] == "S" && Helix[i] == "H"  && Predic[i + 2] == "O") i++; }
+                        if (Helix[i] == "O") { combinazione = 2; while (i < Strand.Length && Strand[i] == "S" && Loop[i] == "L" && Predic[i + 2] == "O") i++; }
+                        else if (Strand[i] == "O") { combinazione = 1; while (i < Strand.Length && Helix[i] == "H" && Loop[i] == "L" && Predic[i + 2] == "O") i++; }
+                        else if (Loop[i] == "O") { combinazione = 3; while (i < Strand.Length && Strand[i] == "S" && Helix[i] == "H"  && Predic[i + 2] == "O") i++; }
                     }
                 }
 
@@ -384,7 +385,8 @@ namespace HCAM
             for (pos = prima_pos; pos <= ultima_pos; pos++)
             {
                 fine_l=inizio_l=0;
-                while (Loop[pos - 2] == "L" && pos <= ultima_pos)
+                temp = risultato;
+                while (pos <= ultima_pos && Loop[pos - 2] == "L")
                 {
                     if (inizio_l == 0) inizio_l = pos;
                     pos++;
@@ -468,7 +470,9 @@ namespace HCAM
             {
                
                 fine_h=inizio_h =0;
-                while (Helix[pos - 2] == "H" && pos <= ultima_pos)
+                temp = risultato;
+                terzetta_critica = 0;
+                while (pos <= ultima_pos && Helix[pos - 2] == "H")
                 {
                     if (inizio_h == 0) inizio_h = pos;
                     pos++;
@@ -588,7 +592,8 @@ namespace HCAM
             for (pos = prima_pos; pos <= ultima_pos; pos++)
             {
                 fine_s=inizio_s =0;
-                while (Strand[pos - 2] == "S" && pos <= ultima_pos)
+                temp = risultato;
+                while (pos <= ultima_pos && Strand[pos - 2] == "S")
                 {
                     if (inizio_s == 0) inizio_s = pos;
                     pos++;
@@ -1174,10 +1179,10 @@ namespace HCAM
 
             // Se il punteggio non viene risolto, ma si tratta di un blocco sconosciuto it utilizzo le sequenze vicine per 
             // cercare di risolvere le "S"
-            if (risultato == "O")
+            if (risultato == "O" && ultima_pos - prima_pos < Predic.Length - 1)
             {
-                if(prima_pos==0) PunteggioSHL(prima_pos, ultima_pos+2, proteina, Predic);
-                else if(ultima_pos==Predic.Length-1) PunteggioSHL(prima_pos-2, ultima_pos, proteina, Predic);
+                if(prima_pos==0) PunteggioSHL(prima_pos, Math.Min(ultima_pos+2, Predic.Length-1), proteina, Predic);
+                else if(ultima_pos==Predic.Length-1) PunteggioSHL(Math.Max(prima_pos-2, 0), ultima_pos, proteina, Predic);
                 else PunteggioSHL(prima_pos-1, ultima_pos+1, proteina, Predic);
             }
             else
