@@ -23,7 +23,7 @@ namespace HCAM
                 Console.WriteLine("Nessuna");
             }
             MySqlCommand cmd = connection1.CreateCommand();
-            cmd.CommandText = "DROP TABLE IF ExISTS " + tabella;
+            cmd.CommandText = "DROP TABLE IF EXISTS " + tabella;
             cmd.ExecuteNonQuery();
             connection1.Close();
 

@@ -114,7 +114,7 @@ namespace HCAM
             DataViewRowState.CurrentRows);
 
         double[] tmp = new double[workTable.Rows.Count];
-        double[] prova = new double[workTable.Rows.Count - 4];
+        double[] hp = new double[workTable.Rows.Count - 4];
 
         int i = 0;
         foreach (DataRow row in resultRows)
@@ -144,7 +144,7 @@ namespace HCAM
                 //calcolo media finestra
                 a = (val1 + val2 + val3 + val4 + val5) / 5;
 
-                prova[i - 2] = Convert.ToDouble(String.Format("{0:0.00}", a));
+                hp[i - 2] = Convert.ToDouble(String.Format("{0:0.00}", a));
                 foreach (DataRow row in resultRows)
                 {
                     if (row["No."].ToString() == i.ToString())
@@ -157,37 +157,37 @@ namespace HCAM
         }
 
         /******************************************************/
-            string[] Pattern = new string[prova.Length];
-            string[] Metodo = new string[prova.Length];
-            string[] modellofatt = new string[prova.Length];
-            Patterns.Strand(prova, Pattern);
-            Patterns.Helix(prova, Metodo);
-            Patterns.Loop(prova, modellofatt);
+            string[] strand = new string[hp.Length];
+            string[] helix = new string[hp.Length];
+            string[] loop = new string[hp.Length];
+            Patterns.Strand(hp, strand);
+            Patterns.Helix(hp, helix);
+            Patterns.Loop(hp, loop);
 
             /* Strutture Secondarie Metodi */
-            string[] MetodoPattern = new string[proteina.Length];                      
-            string[] PatternPrediction3 = new string[proteina.Length];                  
-            string[] NuovoPattern3 = new string[proteina.Length];
+            string[] predizioneT = new string[proteina.Length];                      
+            string[] predizioneTC = new string[proteina.Length];                  
+            string[] predizioneTCP = new string[proteina.Length];
 
-            for(i = 0;i < MetodoPattern.Length;i++)
+            for(i = 0;i < predizioneT.Length;i++)
             {
-                PatternPrediction3[i] = "O";
-                MetodoPattern[i] = "O";
-                NuovoPattern3[i] = "O";
+                predizioneTC[i] = "O";
+                predizioneT[i] = "O";
+                predizioneTCP[i] = "O";
             }
              /***********************************************************/
             Console.WriteLine("Calcolo triple");
-            Prediction.Start(workTable, Pattern, Metodo, modellofatt, proteina,MetodoPattern);
+            Prediction.Start(workTable, strand, helix, loop, proteina,predizioneT);
              Console.WriteLine("Calcolo triple e coppie");
-            Prediction2.Start(Pattern, Metodo, modellofatt, proteina, PatternPrediction3);
+            Prediction2.Start(strand, helix, loop, proteina, predizioneTC);
              Console.WriteLine("Calcolo triple,coppie e pattern bipolari");
-            Prediction3.Start( Pattern, Metodo, modellofatt, proteina, NuovoPattern3);
+            Prediction3.Start( strand, helix, loop, proteina, predizioneTCP);
 
-            this.Pattern(workTable, proteina);
+            Pattern(workTable, proteina);
             workTable.Columns.Remove("ValIdro");
             workTable.Columns.Remove("Polarità");
             workTable.Columns.Remove("Codice Atonico");
-            Stampa.DataBase(nome, proteina, Pattern, Metodo, modellofatt, MetodoPattern, PatternPrediction3, NuovoPattern3);
+            Stampa.DataBase(nome, proteina, strand, helix, loop, predizioneT, predizioneTC, predizioneTCP);
 
             Interfaccia C = new Interfaccia(workTable);
             C.Show();
