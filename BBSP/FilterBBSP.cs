@@ -143,7 +143,7 @@ namespace BBSP{
                     passo = passo + riga[x].ToString();
                     x++;
                 }
-                classifica[conta].IdCL = Convert.ToInt32((passo));
+                classifica[conta].IdCL = Convert.ToInt32(passo);
 
                 //PDB  
                 x = x + 5;
@@ -310,7 +310,6 @@ namespace BBSP{
 
 
 
-            string oldriga = "old";
             while (i < conta) {
 
                 riga = "SPIS:" + classifica[i].inizio + " SMI:" + classifica[i].sequenza + " IDBB:" + classifica[i].IdCL + " PDB:" + classifica[i].PDB + " SPMS:" + classifica[i].InizioCL + " Len:" + classifica[i].lung + " Score:" + classifica[i].Score;
@@ -320,7 +319,6 @@ namespace BBSP{
                     riga = riga + ienum.Current.ToString() + " ";
                 }
                 fout.Write(riga);
-                oldriga = riga;
                 fout.WriteLine();
                 i++;
             }
@@ -440,7 +438,7 @@ namespace BBSP{
                     passo = passo + riga[x].ToString();
                     x++;
                 }
-                classifica[conta].IdCL = Convert.ToInt32((passo));
+                classifica[conta].IdCL = Convert.ToInt32(passo);
 
                 //PDB  
                 passo = "";

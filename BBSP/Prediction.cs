@@ -569,7 +569,7 @@ namespace BBSP
                 MySqlDataReader reader = myCommand.ExecuteReader();
                 while (reader.Read() && condizione == 0)
                 {
-                    if (reader[0].ToString().Trim() == tripla.ToString() || reader[0].ToString().Trim() == tripla2.ToString())
+                    if (reader[0].ToString().Trim() == tripla || reader[0].ToString().Trim() == tripla2)
                     {
                         struttura = "Helix";
                         condizione = 1;
@@ -727,7 +727,7 @@ namespace BBSP
                             MySqlDataReader reader = myCommand.ExecuteReader();
                             while (reader.Read() && condizione == 0)
                             {
-                                if (reader[0].ToString().Trim() == terna.ToString() || reader[0].ToString().Trim() == terna2.ToString())
+                                if (reader[0].ToString().Trim() == terna || reader[0].ToString().Trim() == terna2)
                                 {
                                     tripla = "Helix";
                                     condizione = 1;
@@ -862,7 +862,7 @@ namespace BBSP
                             condizione = 0;
                             while (reader.Read() && condizione == 0)
                             {
-                                if (reader[0].ToString().Trim() == terna.ToString() || reader[0].ToString().Trim() == terna2.ToString())
+                                if (reader[0].ToString().Trim() == terna || reader[0].ToString().Trim() == terna2)
                                 {
                                     tripla = "Helix";
                                     condizione = 1;
@@ -924,7 +924,7 @@ namespace BBSP
                 app = 0;
                 while (reader.Read())
                 {
-                    if (reader[0].ToString() == tripla.ToString() || reader[0].ToString() == tripla2.ToString())
+                    if (reader[0].ToString() == tripla || reader[0].ToString() == tripla2)
                     {
                         app = Convert.ToDouble(reader[1]) / 12555;
                     }
@@ -972,7 +972,7 @@ namespace BBSP
                 app = 0;
                 while (reader.Read() && conta == 0)
                 {
-                    if (reader[0].ToString() == tripla.ToString() || reader[0].ToString() == tripla2.ToString())
+                    if (reader[0].ToString() == tripla || reader[0].ToString() == tripla2)
                     {
                         app = Convert.ToDouble(reader[1]) / 12555;
                         conta = 1;
@@ -1020,7 +1020,7 @@ namespace BBSP
                 app = 0;
                 while (reader.Read() && conta == 0)
                 {
-                    if (reader[0].ToString() == tripla.ToString() || reader[0].ToString() == tripla2.ToString())
+                    if (reader[0].ToString() == tripla || reader[0].ToString() == tripla2)
                     {
                         app = Convert.ToDouble(reader[1]) / 12555;
                         conta = 1;
@@ -1108,7 +1108,7 @@ namespace BBSP
                 MySqlDataReader reader = myCommand.ExecuteReader();
                 while (reader.Read() && condizione == 0)
                 {
-                    if (reader[0].ToString().Trim() == tripla.ToString() || reader[0].ToString().Trim() == tripla2.ToString())
+                    if (reader[0].ToString().Trim() == tripla || reader[0].ToString().Trim() == tripla2)
                     {
                         struttura = "Helix";
                         condizione = 1;

@@ -497,12 +497,12 @@ namespace HCAM
 
                 triplethelix = proteina[i - 1].ToString() + proteina[i].ToString() + proteina[i + 1].ToString();
                 triplethelix2 = proteina[i + 1].ToString() + proteina[i].ToString() + proteina[i - 1].ToString();
-                cmd.CommandText = ("SELECT * FROM Triple_CritH");
+                cmd.CommandText = "SELECT * FROM Triple_CritH";
                 reader = cmd.ExecuteReader();
                 while (reader.Read() && valuexset == 0)
                 {
-                    if (reader[0].ToString().Trim() == triplethelix.ToString() ||
-                        reader[0].ToString().Trim() == triplethelix2.ToString())
+                    if (reader[0].ToString().Trim() == triplethelix ||
+                        reader[0].ToString().Trim() == triplethelix2)
                     {
                         scelta = "Helix";
                         valuexset = 1;
@@ -652,12 +652,12 @@ namespace HCAM
 
                             triplethelix = proteina[i - 1].ToString() + proteina[i].ToString() + proteina[i + 1].ToString();
                             triplethelix2 = proteina[i + 1].ToString() + proteina[i].ToString() + proteina[i - 1].ToString();
-                            cmd.CommandText = ("SELECT * FROM Triple_CritH");
+                            cmd.CommandText = "SELECT * FROM Triple_CritH";
                             reader = cmd.ExecuteReader();
                             while (reader.Read() && valuexset == 0)
                             {
-                                if (reader[0].ToString().Trim() == triplethelix.ToString() ||
-                                    reader[0].ToString().Trim() == triplethelix2.ToString())
+                                if (reader[0].ToString().Trim() == triplethelix ||
+                                    reader[0].ToString().Trim() == triplethelix2)
                                 {
                                     scelta2 = "Helix";
                                     valuexset = 1;
@@ -713,7 +713,6 @@ namespace HCAM
             int inizio = 0;
             int fine = 0;
             int i;
-            int flag = 0;
             int valuexset = 0;
             double punteggioS = 0;
             double punteggioH = 0;
@@ -749,10 +748,6 @@ namespace HCAM
                     fine = i - 1;
                     i--;
                 }
-                if (scelta == "Loop")
-                    flag = 2;
-                else if (scelta == "Helix")
-                    flag = 3;
 
                 if (fine - inizio >= 2)
                 {
@@ -792,13 +787,13 @@ namespace HCAM
 
                             triplethelix = proteina[i - 1].ToString() + proteina[i].ToString() + proteina[i + 1].ToString();
                             triplethelix2 = proteina[i + 1].ToString() + proteina[i].ToString() + proteina[i - 1].ToString();
-                            cmd.CommandText = ("SELECT * FROM Triple_CritH");
+                            cmd.CommandText = "SELECT * FROM Triple_CritH";
                             reader = cmd.ExecuteReader();
                             valuexset = 0;
                             while (reader.Read() && valuexset == 0)
                             {
-                                if (reader[0].ToString().Trim() == triplethelix.ToString() ||
-                                    reader[0].ToString().Trim() == triplethelix2.ToString())
+                                if (reader[0].ToString().Trim() == triplethelix ||
+                                    reader[0].ToString().Trim() == triplethelix2)
                                 {
                                     scelta2 = "Helix";
                                     valuexset = 1;
@@ -858,12 +853,12 @@ namespace HCAM
                 value2 = proteina[i + 1].ToString() + proteina[i].ToString() + proteina[i - 1].ToString();
                 if (!char.IsLetter(proteina[i]))
                     continue;
-                cmd.CommandText = ("SELECT * FROM Strand_" + proteina[i].ToString() + "");
+                cmd.CommandText = "SELECT * FROM Strand_" + proteina[i];
                 reader = cmd.ExecuteReader();              
                 punt = 0;
                 while (reader.Read() )
                 {
-                    if (reader[0].ToString() == value.ToString() || reader[0].ToString() == value2.ToString())
+                    if (reader[0].ToString() == value || reader[0].ToString() == value2)
                     {
                         punt = Convert.ToDouble(reader[1]) / 12555;
                     }
@@ -905,12 +900,12 @@ namespace HCAM
                 value2 = proteina[i + 1].ToString() + proteina[i].ToString() + proteina[i - 1].ToString();
                 if (!char.IsLetter(proteina[i]))
                     continue;
-                cmd.CommandText = ("SELECT * FROM Helix_" + proteina[i].ToString() + "");
+                cmd.CommandText = "SELECT * FROM Helix_" + proteina[i];
                 reader = cmd.ExecuteReader();
                 punt = 0;
                 while (reader.Read() && valueset == 0)
                 {
-                    if (reader[0].ToString() == value.ToString() || reader[0].ToString() == value2.ToString())
+                    if (reader[0].ToString() == value || reader[0].ToString() == value2)
                     {
                         punt = Convert.ToDouble(reader[1]) / 12555;
                         valueset = 1;
@@ -953,12 +948,12 @@ namespace HCAM
                 value2 = proteina[i + 1].ToString() + proteina[i].ToString() + proteina[i - 1].ToString();
                 if (!char.IsLetter(proteina[i]))
                     continue;
-                cmd.CommandText = ("SELECT * FROM Loop_" + proteina[i].ToString() + "");
+                cmd.CommandText = "SELECT * FROM Loop_" + proteina[i];
                 reader = cmd.ExecuteReader();
                 punt = 0;
                 while (reader.Read() && valueset == 0)
                 {
-                    if (reader[0].ToString() == value.ToString() || reader[0].ToString() == value2.ToString())
+                    if (reader[0].ToString() == value || reader[0].ToString() == value2)
                     {
                         punt = Convert.ToDouble(reader[1]) / 12555;
                         valueset = 1;
@@ -1034,12 +1029,12 @@ namespace HCAM
 
                 triplethelix = proteina[i - 1].ToString() + proteina[i].ToString() + proteina[i + 1].ToString();
                 triplethelix2 = proteina[i + 1].ToString() + proteina[i].ToString() + proteina[i - 1].ToString();
-                cmd.CommandText = ("SELECT * FROM Triple_CritH");
+                cmd.CommandText = "SELECT * FROM Triple_CritH";
                 reader = cmd.ExecuteReader();
                 while (reader.Read() && valuexset == 0)
                 {
-                    if (reader[0].ToString().Trim() == triplethelix.ToString() ||
-                        reader[0].ToString().Trim() == triplethelix2.ToString())
+                    if (reader[0].ToString().Trim() == triplethelix ||
+                        reader[0].ToString().Trim() == triplethelix2)
                     {
                         scelta = "Helix";
                         valuexset = 1;

@@ -454,13 +454,13 @@ namespace HCAM
 
             for (n = prima_pos + 1; n < ultima_pos; n++)  //Cerco tripla critica
             {
-                triple = proteina[(n) - 1].ToString() + proteina[n].ToString() + proteina[(n) + 1].ToString();
-                corr_triple = proteina[(n) + 1].ToString() + proteina[n].ToString() + proteina[(n) - 1].ToString();
+                triple = proteina[n - 1].ToString() + proteina[n].ToString() + proteina[n + 1].ToString();
+                corr_triple = proteina[n + 1].ToString() + proteina[n].ToString() + proteina[n - 1].ToString();
                 cmd.CommandText = "SELECT * FROM Triple_CritH";
                 MySqlDataReader rdr1 = cmd.ExecuteReader();
                 while (rdr1.Read() && i == 0)
                 {
-                    if (rdr1[0].ToString().Trim() == triple.ToString() || rdr1[0].ToString().Trim() == corr_triple.ToString())
+                    if (rdr1[0].ToString().Trim() == triple || rdr1[0].ToString().Trim() == corr_triple)
                     {
                         scelta = "Helix";
                         i = 1;
@@ -599,7 +599,7 @@ namespace HCAM
                             MySqlDataReader rdr1 = cmd.ExecuteReader();
                             while (rdr1.Read() && i == 0)
                             {
-                                if (rdr1[0].ToString().Trim() == triple.ToString() || rdr1[0].ToString().Trim() == corr_triple.ToString())
+                                if (rdr1[0].ToString().Trim() == triple || rdr1[0].ToString().Trim() == corr_triple)
                                 {
                                     scelta_S = "Helix";
                                     i = 1;
@@ -717,7 +717,7 @@ namespace HCAM
                             k = 0;
                             while (rdr1.Read() && k == 0)
                             {
-                                if (rdr1[0].ToString().Trim() == triple.ToString() || rdr1[0].ToString().Trim() == corr_triple.ToString())
+                                if (rdr1[0].ToString().Trim() == triple || rdr1[0].ToString().Trim() == corr_triple)
                                 {
                                     scelta_H = "Helix";
                                     k = 1;
@@ -767,16 +767,16 @@ namespace HCAM
 
             for (lpv = prima_pos + 1; lpv < ultima_pos; lpv++)   //Da 1 a fine - racchiude molte triple Sei
             {
-                triple = proteina[(lpv) - 1].ToString() + proteina[lpv].ToString() + proteina[(lpv) + 1].ToString();
-                rtriple = proteina[(lpv) + 1].ToString() + proteina[lpv].ToString() + proteina[(lpv) - 1].ToString();
+                triple = proteina[lpv - 1].ToString() + proteina[lpv].ToString() + proteina[lpv + 1].ToString();
+                rtriple = proteina[lpv + 1].ToString() + proteina[lpv].ToString() + proteina[lpv - 1].ToString();
                 cmd.CommandText = "SELECT * FROM Strand_" + proteina[lpv];
                 MySqlDataReader rdr1 = cmd.ExecuteReader();
                 punt = 0;
                 while (rdr1.Read())
                 {
-                    if (rdr1[0].ToString() == triple.ToString() || rdr1[0].ToString() == rtriple.ToString())   //PUNTEGGIO
+                    if (rdr1[0].ToString() == triple || rdr1[0].ToString() == rtriple)   //PUNTEGGIO
                     {
-                        punt = (Convert.ToDouble(rdr1[1])) / 12555;
+                        punt = Convert.ToDouble(rdr1[1]) / 12555;
                     }
                 }
                 rdr1.Close();
@@ -811,16 +811,16 @@ namespace HCAM
             for (lpv = prima_pos + 1; lpv < ultima_pos; lpv++)   //Da 1 a fine - racchiude molte triple Ehi
             {
                 k = 0;
-                triple = proteina[(lpv) - 1].ToString() + proteina[lpv].ToString() + proteina[(lpv) + 1].ToString();
-                rtriple = proteina[(lpv) + 1].ToString() + proteina[lpv].ToString() + proteina[(lpv) - 1].ToString();
+                triple = proteina[lpv - 1].ToString() + proteina[lpv].ToString() + proteina[lpv + 1].ToString();
+                rtriple = proteina[lpv + 1].ToString() + proteina[lpv].ToString() + proteina[lpv - 1].ToString();
                 cmd.CommandText = "SELECT * FROM Helix_" + proteina[lpv];
                 MySqlDataReader rdr1 = cmd.ExecuteReader();
                 punt = 0;
                 while (rdr1.Read() && k == 0)
                 {
-                    if (rdr1[0].ToString() == triple.ToString() || rdr1[0].ToString() == rtriple.ToString())   //PUNTEGGIO
+                    if (rdr1[0].ToString() == triple || rdr1[0].ToString() == rtriple)   //PUNTEGGIO
                     {
-                        punt = (Convert.ToDouble(rdr1[1])) / 12555;
+                        punt = Convert.ToDouble(rdr1[1]) / 12555;
                         k = 1;
                     }
                 }
@@ -856,16 +856,16 @@ namespace HCAM
             for (lpv = prima_pos + 1; lpv < ultima_pos; lpv++)   //Da 1 a fine - racchiude molte triple Ehi
             {
                 k = 0;
-                triple = proteina[(lpv) - 1].ToString() + proteina[lpv].ToString() + proteina[(lpv) + 1].ToString();
-                rtriple = proteina[(lpv) + 1].ToString() + proteina[lpv].ToString() + proteina[(lpv) - 1].ToString();
+                triple = proteina[lpv - 1].ToString() + proteina[lpv].ToString() + proteina[lpv + 1].ToString();
+                rtriple = proteina[lpv + 1].ToString() + proteina[lpv].ToString() + proteina[lpv - 1].ToString();
                 cmd.CommandText = "SELECT * FROM Loop_" + proteina[lpv];
                 MySqlDataReader rdr1 = cmd.ExecuteReader();
                 punt = 0;
                 while (rdr1.Read() && k == 0)
                 {
-                    if (rdr1[0].ToString() == triple.ToString() || rdr1[0].ToString() == rtriple.ToString())   //PUNTEGGIO
+                    if (rdr1[0].ToString() == triple || rdr1[0].ToString() == rtriple)   //PUNTEGGIO
                     {
-                        punt = (Convert.ToDouble(rdr1[1])) / 12555;
+                        punt = Convert.ToDouble(rdr1[1]) / 12555;
                         k = 1;
                     }
                 }
@@ -900,9 +900,9 @@ namespace HCAM
             punt = 0;
             while (rdr.Read())
             {
-                if (rdr[0].ToString().Trim() == coppia.ToString())
+                if (rdr[0].ToString().Trim() == coppia)
                 {
-                    punt = (Convert.ToDouble(rdr[1])) / 15396;
+                    punt = Convert.ToDouble(rdr[1]) / 15396;
                 }
             }
             rdr.Close();
@@ -932,9 +932,9 @@ namespace HCAM
             punt = 0;
             while (rdr.Read())
             {
-                if (rdr[0].ToString().Trim() == coppia.ToString())
+                if (rdr[0].ToString().Trim() == coppia)
                 {
-                    punt = (Convert.ToDouble(rdr[1])) / 15396;
+                    punt = Convert.ToDouble(rdr[1]) / 15396;
                 }
             }
             rdr.Close();
@@ -963,9 +963,9 @@ namespace HCAM
             punt = 0;
             while (rdr.Read())
             {
-                if (rdr[0].ToString().Trim() == coppia.ToString())
+                if (rdr[0].ToString().Trim() == coppia)
                 {
-                    punt = (Convert.ToDouble(rdr[1])) / 15396;
+                    punt = Convert.ToDouble(rdr[1]) / 15396;
                 }
             }
             rdr.Close();
@@ -1028,7 +1028,7 @@ namespace HCAM
                 MySqlDataReader rdr1 = cmd.ExecuteReader();
                 while (rdr1.Read() && i == 0)
                 {
-                    if (rdr1[0].ToString().Trim() == triple.ToString() || rdr1[0].ToString().Trim() == corr_triple.ToString())
+                    if (rdr1[0].ToString().Trim() == triple || rdr1[0].ToString().Trim() == corr_triple)
                     {
                         scelta = "Helix";
                         i = 1;

@@ -343,7 +343,7 @@ namespace HCAM
                 // Verifico se la tripletta è critica
                 while (rdr.Read() && terzetta_critica == 0)
                 {
-                    if (rdr[0].ToString().Trim() == terzetta.ToString() || rdr[0].ToString().Trim() == terzetta_r.ToString())
+                    if (rdr[0].ToString().Trim() == terzetta || rdr[0].ToString().Trim() == terzetta_r)
                     { 
                         risultato = "Helix"; 
                         terzetta_critica = 1; 
@@ -504,7 +504,7 @@ namespace HCAM
                         // Verifico se la tripletta è critica
                             while (rdr.Read() && terzetta_critica == 0)
                             {
-                                if (rdr[0].ToString().Trim() == terzetta.ToString() || rdr[0].ToString().Trim() == terzetta_r.ToString())
+                                if (rdr[0].ToString().Trim() == terzetta || rdr[0].ToString().Trim() == terzetta_r)
                                 { 
                                     temp = "Helix"; 
                                     terzetta_critica = 1;
@@ -639,7 +639,7 @@ namespace HCAM
                             // Verifico se la tripletta è critica
                             while (rdr.Read() && terzetta_critica == 0)
                             {
-                                if (rdr[0].ToString().Trim() == terzetta.ToString() || rdr[0].ToString().Trim() == terzetta_r.ToString())
+                                if (rdr[0].ToString().Trim() == terzetta || rdr[0].ToString().Trim() == terzetta_r)
                                 { 
                                     temp = "Helix"; 
                                     terzetta_critica = 1; 
@@ -715,7 +715,7 @@ namespace HCAM
 
                 {
                     // Cerco priorità nella triplet e calcolo il punteggio dell'amminoacido
-                    if (rdr2[0].ToString() == terzetta.ToString() || rdr2[0].ToString() == terzetta_r.ToString())
+                    if (rdr2[0].ToString() == terzetta || rdr2[0].ToString() == terzetta_r)
                     {
                         punteggio_amino = Convert.ToDouble(rdr2[1]) / 12555;
                     }
@@ -779,7 +779,7 @@ namespace HCAM
                 {
 
                     // Cerco priorità nella triplet e calcolo il punteggio dell'amminoacido
-                    if (rdr1[0].ToString() == terzetta.ToString() || rdr1[0].ToString() == terzetta_r.ToString())
+                    if (rdr1[0].ToString() == terzetta || rdr1[0].ToString() == terzetta_r)
                     {
                         punteggio_amino = Convert.ToDouble(rdr1[1]) / 12555;
                         trovato = 1;
@@ -845,7 +845,7 @@ namespace HCAM
                 while (rdr1.Read() && trovato == 0)
                 {
                     // Cerco priorità nella triplet e calcolo il punteggio dell'amminoacido
-                    if (rdr1[0].ToString() == terzetta.ToString() || rdr1[0].ToString() == terzetta_r.ToString())
+                    if (rdr1[0].ToString() == terzetta || rdr1[0].ToString() == terzetta_r)
                     {
                         punteggio_amino = Convert.ToDouble(rdr1[1]) / 12555;
                         trovato = 1;
@@ -889,7 +889,7 @@ namespace HCAM
 
             while (rdr.Read())
             {
-                if (rdr[0].ToString().Trim() == coppia.ToString())
+                if (rdr[0].ToString().Trim() == coppia)
                 {
                     punteggio_coppia_strand = Convert.ToDouble(rdr[1]) / 15396;
                 }
@@ -924,7 +924,7 @@ namespace HCAM
 
             while (rdr.Read())
             {
-                if (rdr[0].ToString().Trim() == coppia.ToString())
+                if (rdr[0].ToString().Trim() == coppia)
                 {
                     punteggio_coppia_strand = Convert.ToDouble(rdr[1]) / 15396;
                 }
@@ -958,7 +958,7 @@ namespace HCAM
 
             while (rdr.Read())
             {
-                if (rdr[0].ToString().Trim() == coppia.ToString())
+                if (rdr[0].ToString().Trim() == coppia)
                 {
                     punteggio_coppia_strand = Convert.ToDouble(rdr[1]) / 15396;
                 }
@@ -1136,7 +1136,7 @@ namespace HCAM
 
                  while (rdr.Read() && terzetta_critica == 0) 
                 {
-                    if (rdr[0].ToString().Trim() == terzetta_s.ToString() || rdr[0].ToString().Trim() == terzetta_h.ToString())
+                    if (rdr[0].ToString().Trim() == terzetta_s || rdr[0].ToString().Trim() == terzetta_h)
                     { 
                         risultato = "Helix"; 
                         terzetta_critica = 1; 

@@ -208,8 +208,7 @@ namespace HCAM
             {
                 foreach (DataColumn column in workTable.Columns)
                 {
-                    DataColumn wColumn = (DataColumn)column;
-                    Console.Write("\t{0}", wColumn.ColumnName);
+                    Console.Write("\t{0}", column.ColumnName);
                 }
 
                 Console.WriteLine("\tRowState");
@@ -217,8 +216,7 @@ namespace HCAM
                 {
                     foreach (DataColumn column in workTable.Columns)
                     {
-                        DataColumn wColumn = (DataColumn)column;
-                        Console.Write("\t{0}", row[wColumn]);
+                        Console.Write("\t{0}", row[column]);
                     }
 
                     Console.WriteLine("\t" + row.RowState);
@@ -289,7 +287,7 @@ namespace HCAM
             foreach (DataRow row in resultRows)
             {
                 if (row["No."].ToString() == i.ToString())
-                    row["Polarità"] = polaris[i].ToString();
+                    row["Polarità"] = polaris[i];
             }
         }
     }
