@@ -48,7 +48,7 @@ namespace BBSP
                 MessageBox.Show(e.Message);
             }
             MySqlCommand cmd = cn.CreateCommand();
-            cmd.CommandText = "SELECT Prediz_T FROM `P" + Program.Proteina.ToString().Replace("`", "``") + "` WHERE Indice BETWEEN @inizio AND @fine";
+            cmd.CommandText = "SELECT Prediz_T FROM `P" + FilterBBSP.proteina.Replace("`", "``") + "` WHERE Indice BETWEEN @inizio AND @fine";
             cmd.Parameters.AddWithValue("@inizio", sequence.inizio);
             cmd.Parameters.AddWithValue("@fine", sequence.inizio + (sequence.sequenza.Length - 1));
             MySqlDataReader rdr = cmd.ExecuteReader();
@@ -99,12 +99,11 @@ namespace BBSP
         {
             //Crea la tabella dinamica workTable dove metto i dati necessari alla predizione
             DataTable workTable = new DataTable("Prediction's Table");
-            DataColumn workColumn = new DataColumn();
-            workColumn = workTable.Columns.Add("No.", typeof(Int32));
-            workColumn = workTable.Columns.Add("aa", typeof(char));
-            workColumn = workTable.Columns.Add("ValIdro", typeof(double));
-            workColumn = workTable.Columns.Add("Sec. Str.", typeof(string));
-            workColumn = workTable.Columns.Add("Hp", typeof(double));
+            workTable.Columns.Add("No.", typeof(Int32));
+            workTable.Columns.Add("aa", typeof(char));
+            workTable.Columns.Add("ValIdro", typeof(double));
+            workTable.Columns.Add("Sec. Str.", typeof(string));
+            workTable.Columns.Add("Hp", typeof(double));
 
             cod(workTable, sequenceCL);
             ValoriIdro(workTable);
@@ -134,7 +133,7 @@ namespace BBSP
             //Insert the amino acids in the table
             int i = 0;
             DataRow workRow;
-            while ((i) < proteina.Length)
+            while (i < proteina.Length)
             {
                 workRow = workTable.NewRow();
                 workRow["No."] = i;
@@ -185,7 +184,7 @@ namespace BBSP
 
             //Prepara i valori di idrofobicità per il calcolo della periodicità
             i = 0;
-            while ((i) < (valIdro.Length - 2))
+            while (i < valIdro.Length - 2)
             {
                 if (i == 0)
                     HPm1 = valIdro[i];
@@ -216,16 +215,16 @@ namespace BBSP
             Patterns.Strand(hp, strand);
             Patterns.Helix(hp, helix);
             Patterns.Loop(hp, loop);
-            string[] ProteinaCL = new string[proteina.Length];
+            string[] predizioneCL = new string[proteina.Length];
             i = 0;
-            while (i < ProteinaCL.Length)
+            while (i < predizioneCL.Length)
             {
-                ProteinaCL[i] = "O";
+                predizioneCL[i] = "O";
                 i++;
             }
             Console.WriteLine("Calcolo triple");
 
-            Prediction.Start(workTable, strand, helix, loop, proteina, ProteinaCL);
+            Prediction.Start(workTable, strand, helix, loop, proteina, predizioneCL);
         }
     }
 }

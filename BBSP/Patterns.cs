@@ -1,6 +1,5 @@
 using System;
 using MySql.Data.MySqlClient;
-using BBSP;
 
 namespace BBSP
 {
@@ -10,7 +9,7 @@ namespace BBSP
         {
             string[,] match = new string[57, idro.Length];
             MySqlConnection connection = new MySqlConnection();
-            connection.ConnectionString = @BBSP.Properties.Settings.Default.PatternConnectionString;
+            connection.ConnectionString = Properties.Settings.Default.PatternConnectionString;
             try
             {
                 connection.Open();
@@ -183,7 +182,7 @@ namespace BBSP
         {
             string[,] match = new string[58, idro.Length];
             MySqlConnection connection = new MySqlConnection();
-            connection.ConnectionString = @BBSP.Properties.Settings.Default.PatternConnectionString;
+            connection.ConnectionString = Properties.Settings.Default.PatternConnectionString;
             try
             {
                 connection.Open();
@@ -356,7 +355,7 @@ namespace BBSP
         {///con i loop la precisione è molto bassa..
             string[,] match = new string[42, idro.Length];
             MySqlConnection connection = new MySqlConnection();
-            connection.ConnectionString = @BBSP.Properties.Settings.Default.PatternConnectionString;
+            connection.ConnectionString = Properties.Settings.Default.PatternConnectionString;
             try
             {
                 connection.Open();

@@ -4,12 +4,6 @@ namespace BBSP
 {
     static class Program
     {
-        //Codice della proteina: lo stesso di FilterBBSP.proteina
-        public static string Proteina
-        {
-            get { return FilterBBSP.proteina; }
-        }
-
         [STAThread]
         static void Main()
         {
