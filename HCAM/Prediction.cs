@@ -329,7 +329,7 @@ namespace HCAM
             int i;
             int inizio_blocco = 0;
             int fine_blocco = 0;
-            int valueHLD = 0;
+            int combinazione = 0;
 
             for (i = 0; i < Strand.Length; i++)
             {
@@ -407,10 +407,10 @@ namespace HCAM
                     i--;
 
                 fine_blocco = inizio_blocco = 0;
-                valueHLD = 0;
+                combinazione = 0;
                 if (Strand[i] == "S" && Helix[i] == "H" && Loop[i] == "L" && Predic[i + 2] == "O")
                 {
-                    while (valueHLD == 0 && Predic[i + 2] == "O")
+                    while (combinazione == 0 && Predic[i + 2] == "O")
                     {
                         if (inizio_blocco == 0)
                             inizio_blocco = i;
@@ -419,19 +419,19 @@ namespace HCAM
                             break;
                         if (Helix[i] == "O")
                         {
-                             valueHLD = 2;
+                             combinazione = 2;
                             while (i < Strand.Length && Strand[i] == "S" && Loop[i] == "L" && Predic[i + 2] == "O")
                                 i++;
                         }
                         else if (Strand[i] == "O")
                         {
-                            valueHLD = 1;
+                            combinazione = 1;
                             while (i < Strand.Length && Helix[i] == "H" && Loop[i] == "L" && Predic[i + 2] == "O")
                                 i++;
                         }
                         else if (Loop[i] == "O")
                         {
-                            valueHLD = 3;
+                            combinazione = 3;
                             while (i < Strand.Length && Strand[i] == "S" && Helix[i] == "H" && Predic[i + 2] == "O")
                                 i++;
                         }
@@ -444,7 +444,7 @@ namespace HCAM
                     i--;
                     Console.WriteLine("Block S-H-L start " + (inizio_blocco + 2) + " finish " + (fine_blocco + 2));
                 }
-                if (fine_blocco - inizio_blocco == 2 && valueHLD != 1 && valueHLD != 3)
+                if (fine_blocco - inizio_blocco == 2 && combinazione != 1 && combinazione != 3)
                 {
                     PunteggioSL(inizio_blocco + 2, fine_blocco + 2, proteina, Predic, Helix);
                     Console.WriteLine("Comparable block");
@@ -452,11 +452,11 @@ namespace HCAM
                 if (fine_blocco - inizio_blocco >= 3)
                 {
                     Console.WriteLine("Comparable block");
-                    if (valueHLD == 1)
+                    if (combinazione == 1)
                         PunteggioHL(inizio_blocco + 2, fine_blocco + 2, proteina, Predic, Strand);
-                    else if (valueHLD == 2)
+                    else if (combinazione == 2)
                         PunteggioSL(inizio_blocco + 2, fine_blocco + 2, proteina, Predic, Helix);
-                    else if (valueHLD == 3)
+                    else if (combinazione == 3)
                         PunteggioSH(inizio_blocco + 2, fine_blocco + 2, proteina, Predic, Loop);
                     else PunteggioSH(inizio_blocco + 2, fine_blocco + 2, proteina, Predic, Loop);
                 }
@@ -473,7 +473,7 @@ namespace HCAM
             int inizio = 0;
             int fine = 0;
             int i;
-            int valuexset = 0;
+            int terzetta_critica = 0;
             double punteggioS = 0;
             double punteggioH = 0;
             double punteggioL = 0;
@@ -499,13 +499,13 @@ namespace HCAM
                 triplethelix2 = proteina[i + 1].ToString() + proteina[i].ToString() + proteina[i - 1].ToString();
                 cmd.CommandText = "SELECT * FROM Triple_CritH";
                 reader = cmd.ExecuteReader();
-                while (reader.Read() && valuexset == 0)
+                while (reader.Read() && terzetta_critica == 0)
                 {
                     if (reader[0].ToString().Trim() == triplethelix ||
                         reader[0].ToString().Trim() == triplethelix2)
                     {
                         scelta = "Helix";
-                        valuexset = 1;
+                        terzetta_critica = 1;
                         i = fine + 1;
                     }
                 }
@@ -514,7 +514,7 @@ namespace HCAM
             }
             conn.Close();
 
-            if (valuexset == 0)
+            if (terzetta_critica == 0)
             {
                 punteggioS = punt_Strand(prima_pos, ultima_pos, proteina);
                 punteggioH = punt_Helix(prima_pos, ultima_pos, proteina);
@@ -594,7 +594,7 @@ namespace HCAM
             int inizio = 0;
             int fine = 0;
             int i;
-            int valuexset = 0;
+            int terzetta_critica = 0;
             double punteggioS = 0;
             double punteggioH = 0;
             double punteggioL = 0;
@@ -617,7 +617,7 @@ namespace HCAM
             {
                 fine = inizio = 0;
                 scelta2 = scelta;
-                valuexset = 0;
+                terzetta_critica = 0;
                 while (i <= ultima_pos && Helix[i - 2] == "H")
                 {
                     if (inizio == 0)
@@ -654,13 +654,13 @@ namespace HCAM
                             triplethelix2 = proteina[i + 1].ToString() + proteina[i].ToString() + proteina[i - 1].ToString();
                             cmd.CommandText = "SELECT * FROM Triple_CritH";
                             reader = cmd.ExecuteReader();
-                            while (reader.Read() && valuexset == 0)
+                            while (reader.Read() && terzetta_critica == 0)
                             {
                                 if (reader[0].ToString().Trim() == triplethelix ||
                                     reader[0].ToString().Trim() == triplethelix2)
                                 {
                                     scelta2 = "Helix";
-                                    valuexset = 1;
+                                    terzetta_critica = 1;
                                     i = fine + 1;
                                 }
                             }
@@ -669,7 +669,7 @@ namespace HCAM
                         }
                         conn.Close();
 
-                        if (valuexset == 0)
+                        if (terzetta_critica == 0)
                         {
                             punteggioS = punt_Strand(inizio, fine, proteina);
                             punteggioH = punt_Helix(inizio, fine, proteina);
@@ -713,7 +713,7 @@ namespace HCAM
             int inizio = 0;
             int fine = 0;
             int i;
-            int valuexset = 0;
+            int terzetta_critica = 0;
             double punteggioS = 0;
             double punteggioH = 0;
             double punteggioL = 0;
@@ -789,14 +789,14 @@ namespace HCAM
                             triplethelix2 = proteina[i + 1].ToString() + proteina[i].ToString() + proteina[i - 1].ToString();
                             cmd.CommandText = "SELECT * FROM Triple_CritH";
                             reader = cmd.ExecuteReader();
-                            valuexset = 0;
-                            while (reader.Read() && valuexset == 0)
+                            terzetta_critica = 0;
+                            while (reader.Read() && terzetta_critica == 0)
                             {
                                 if (reader[0].ToString().Trim() == triplethelix ||
                                     reader[0].ToString().Trim() == triplethelix2)
                                 {
                                     scelta2 = "Helix";
-                                    valuexset = 1;
+                                    terzetta_critica = 1;
                                     i = ultima_pos + 1;
                                 }
                             }
@@ -805,7 +805,7 @@ namespace HCAM
                         }
                         conn.Close();
 
-                        if (valuexset == 0)
+                        if (terzetta_critica == 0)
                         {
                             punteggioH = punt_Helix(inizio, fine, proteina);
                             punteggioS = punt_Strand(inizio, fine, proteina);
@@ -829,8 +829,8 @@ namespace HCAM
         {
             int i;
 
-            string value;
-            string value2;
+            string terzetta;
+            string terzetta_r;
             double punt = 0;
             double total = 0;
             MySqlConnection conn = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
@@ -849,8 +849,8 @@ namespace HCAM
             for (i = prima_pos + 1; i < ultima_pos; i++)
             {
 
-                value = proteina[i - 1].ToString() + proteina[i].ToString() + proteina[i + 1].ToString();
-                value2 = proteina[i + 1].ToString() + proteina[i].ToString() + proteina[i - 1].ToString();
+                terzetta = proteina[i - 1].ToString() + proteina[i].ToString() + proteina[i + 1].ToString();
+                terzetta_r = proteina[i + 1].ToString() + proteina[i].ToString() + proteina[i - 1].ToString();
                 if (!char.IsLetter(proteina[i]))
                     continue;
                 cmd.CommandText = "SELECT * FROM Strand_" + proteina[i];
@@ -858,7 +858,7 @@ namespace HCAM
                 punt = 0;
                 while (reader.Read() )
                 {
-                    if (reader[0].ToString() == value || reader[0].ToString() == value2)
+                    if (reader[0].ToString() == terzetta || reader[0].ToString() == terzetta_r)
                     {
                         punt = Convert.ToDouble(reader[1]) / 12555;
                     }
@@ -873,10 +873,10 @@ namespace HCAM
         public static double punt_Helix(int prima_pos, int ultima_pos, string proteina)
         {
             int i;
-            int valueset = 0;
+            int trovato = 0;
 
-            string value;
-            string value2;
+            string terzetta;
+            string terzetta_r;
             double punt = 0;
             double total = 0;
             MySqlConnection conn = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
@@ -894,21 +894,21 @@ namespace HCAM
             cmd = conn.CreateCommand();
             for (i = prima_pos + 1; i < ultima_pos; i++)
             {
-                valueset = 0;
+                trovato = 0;
 
-                value = proteina[i - 1].ToString() + proteina[i].ToString() + proteina[i + 1].ToString();
-                value2 = proteina[i + 1].ToString() + proteina[i].ToString() + proteina[i - 1].ToString();
+                terzetta = proteina[i - 1].ToString() + proteina[i].ToString() + proteina[i + 1].ToString();
+                terzetta_r = proteina[i + 1].ToString() + proteina[i].ToString() + proteina[i - 1].ToString();
                 if (!char.IsLetter(proteina[i]))
                     continue;
                 cmd.CommandText = "SELECT * FROM Helix_" + proteina[i];
                 reader = cmd.ExecuteReader();
                 punt = 0;
-                while (reader.Read() && valueset == 0)
+                while (reader.Read() && trovato == 0)
                 {
-                    if (reader[0].ToString() == value || reader[0].ToString() == value2)
+                    if (reader[0].ToString() == terzetta || reader[0].ToString() == terzetta_r)
                     {
                         punt = Convert.ToDouble(reader[1]) / 12555;
-                        valueset = 1;
+                        trovato = 1;
                     }
                 }
                 reader.Close();
@@ -921,10 +921,10 @@ namespace HCAM
         public static double punt_Loop(int prima_pos, int ultima_pos, string proteina)
         {
             int i;
-            int valueset = 0;
+            int trovato = 0;
 
-            string value;
-            string value2;
+            string terzetta;
+            string terzetta_r;
             double punt = 0;
             double total = 0;
             MySqlConnection conn = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
@@ -942,21 +942,21 @@ namespace HCAM
             cmd = conn.CreateCommand();
             for (i = prima_pos + 1; i < ultima_pos; i++)
             {
-                valueset = 0;
+                trovato = 0;
 
-                value = proteina[i - 1].ToString() + proteina[i].ToString() + proteina[i + 1].ToString();
-                value2 = proteina[i + 1].ToString() + proteina[i].ToString() + proteina[i - 1].ToString();
+                terzetta = proteina[i - 1].ToString() + proteina[i].ToString() + proteina[i + 1].ToString();
+                terzetta_r = proteina[i + 1].ToString() + proteina[i].ToString() + proteina[i - 1].ToString();
                 if (!char.IsLetter(proteina[i]))
                     continue;
                 cmd.CommandText = "SELECT * FROM Loop_" + proteina[i];
                 reader = cmd.ExecuteReader();
                 punt = 0;
-                while (reader.Read() && valueset == 0)
+                while (reader.Read() && trovato == 0)
                 {
-                    if (reader[0].ToString() == value || reader[0].ToString() == value2)
+                    if (reader[0].ToString() == terzetta || reader[0].ToString() == terzetta_r)
                     {
                         punt = Convert.ToDouble(reader[1]) / 12555;
-                        valueset = 1;
+                        trovato = 1;
                     }
                 }
                 reader.Close();
@@ -1004,7 +1004,7 @@ namespace HCAM
             string scelta = "O";
             string triplethelix;
             string triplethelix2;
-            int valuexset = 0;
+            int terzetta_critica = 0;
             int i;
             double punteggioS = 0;
             double punteggioH = 0;
@@ -1031,19 +1031,19 @@ namespace HCAM
                 triplethelix2 = proteina[i + 1].ToString() + proteina[i].ToString() + proteina[i - 1].ToString();
                 cmd.CommandText = "SELECT * FROM Triple_CritH";
                 reader = cmd.ExecuteReader();
-                while (reader.Read() && valuexset == 0)
+                while (reader.Read() && terzetta_critica == 0)
                 {
                     if (reader[0].ToString().Trim() == triplethelix ||
                         reader[0].ToString().Trim() == triplethelix2)
                     {
                         scelta = "Helix";
-                        valuexset = 1;
+                        terzetta_critica = 1;
                     }
                 }
                 reader.Close();
             }
             conn.Close();
-            if (valuexset == 0)
+            if (terzetta_critica == 0)
             {
                 punteggioS = punt_Strand(prima_pos, ultima_pos, proteina);
                 punteggioH = punt_Helix(prima_pos, ultima_pos, proteina);

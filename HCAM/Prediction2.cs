@@ -309,125 +309,125 @@ namespace HCAM
         public static void Blocchi(string[] Strand, string[] Helix, string[] Loop,
                                     string proteina, string[] Predic)
         {
-            int j, h = 0, m = 0, k = 0;
+            int j, inizio = 0, fine = 0, combinazione = 0;
             for (j = 0; j < Strand.Length; j++)  //Ricerca blocchi S-H
             {
-                m = h = 0;
+                fine = inizio = 0;
                 if (Strand[j] == "S" && Helix[j] == "H" && Loop[j] == "O")  //S-H
                 {
                     while (j < Strand.Length && Strand[j] == "S" && Helix[j] == "H" && Predic[j + 2] == "O")
                     {
-                        if (h == 0) h = j;
+                        if (inizio == 0) inizio = j;
                         j++;
                     }
                 }
-                if (h != 0)
+                if (inizio != 0)
                 {
-                    m = j - 1;
+                    fine = j - 1;
                     j--;
-                    Console.WriteLine("Blocco S-H parte" + (h + 2) + " finisce " + (m + 2));
+                    Console.WriteLine("Blocco S-H parte" + (inizio + 2) + " finisce " + (fine + 2));
                 }
 
-                if (m - h >= 3)
+                if (fine - inizio >= 3)
                 {
                     Console.WriteLine("Blocco confrontabile molto");
-                    PunteggioSH(h + 2, m + 2, proteina, Predic, Loop);
+                    PunteggioSH(inizio + 2, fine + 2, proteina, Predic, Loop);
                 }
-                if (m - h == 2) j--;
+                if (fine - inizio == 2) j--;
 
 
-                m = h = 0;
+                fine = inizio = 0;
                 if (Strand[j] == "S" && Helix[j] == "O" && Loop[j] == "L")  //S-L
                 {
                     while (j < Strand.Length && Strand[j] == "S" && Loop[j] == "L" && Predic[j + 2] == "O")
                     {
-                        if (h == 0) h = j;
+                        if (inizio == 0) inizio = j;
                         j++;
                     }
                 }
-                if (h != 0)
+                if (inizio != 0)
                 {
-                    m = j - 1;
+                    fine = j - 1;
                     j--;
-                    Console.WriteLine("Blocco S-L parte" + (h + 2) + " finisce " + (m + 2));
+                    Console.WriteLine("Blocco S-L parte" + (inizio + 2) + " finisce " + (fine + 2));
                 }
-                if (m - h >= 2)
+                if (fine - inizio >= 2)
                 {
                     Console.WriteLine("Blocco confrontabile molto");
-                    PunteggioSL(h + 2, m + 2, proteina, Predic, Helix);
+                    PunteggioSL(inizio + 2, fine + 2, proteina, Predic, Helix);
                 }
-                if (m - h == 2) j--;
+                if (fine - inizio == 2) j--;
 
-                m = h = 0;
+                fine = inizio = 0;
                 if (Strand[j] == "O" && Helix[j] == "H" && Loop[j] == "L")  //H-L
                 {
                     while (j < Strand.Length && Helix[j] == "H" && Loop[j] == "L" && Predic[j + 2] == "O")
                     {
-                        if (h == 0) h = j;
+                        if (inizio == 0) inizio = j;
                         j++;
                     }
                 }
-                if (h != 0)
+                if (inizio != 0)
                 {
-                    m = j - 1;
+                    fine = j - 1;
                     j--;
-                    Console.WriteLine("Blocco H-L parte" + (h + 2) + " finisce " + (m + 2));
+                    Console.WriteLine("Blocco H-L parte" + (inizio + 2) + " finisce " + (fine + 2));
                 }
-                if (m - h >= 3)
+                if (fine - inizio >= 3)
                 {
                     Console.WriteLine("Blocco confrontabile molto");
-                    PunteggioHL(h + 2, m + 2, proteina, Predic, Strand);
+                    PunteggioHL(inizio + 2, fine + 2, proteina, Predic, Strand);
                 }
-                if (m - h == 2) j--;
+                if (fine - inizio == 2) j--;
 
-                m = h = 0;
-                k = 0;
+                fine = inizio = 0;
+                combinazione = 0;
                 if (Strand[j] == "S" && Helix[j] == "H" && Loop[j] == "L" && Predic[j + 2] == "O")  //S-H-L
                 {
-                    while (k == 0 && Predic[j + 2] == "O")
+                    while (combinazione == 0 && Predic[j + 2] == "O")
                     {
-                        if (h == 0) h = j;
+                        if (inizio == 0) inizio = j;
                         j++;
                         if (j == Strand.Length) break;
                         if (Helix[j] == "O")
                         {
-                            k = 2;
+                            combinazione = 2;
                             while (j < Strand.Length && Strand[j] == "S" && Loop[j] == "L" && Predic[j + 2] == "O") j++;
                         }
                         else if (Strand[j] == "O")
                         {
-                            k = 1;
+                            combinazione = 1;
                             while (j < Strand.Length && Helix[j] == "H" && Loop[j] == "L" && Predic[j + 2] == "O") j++;
                         }
                         else if (Loop[j] == "O")
                         {
-                            k = 3;
+                            combinazione = 3;
                             while (j < Strand.Length && Strand[j] == "S" && Helix[j] == "H" && Predic[j + 2] == "O") j++;
                         }
                     }
                 }
-                if (h != 0)
+                if (inizio != 0)
                 {
-                    m = j - 1;
+                    fine = j - 1;
                     j--;
-                    Console.WriteLine("Blocco3 S-H-L parte" + (h + 2) + " finisce " + (m + 2));
+                    Console.WriteLine("Blocco3 S-H-L parte" + (inizio + 2) + " finisce " + (fine + 2));
                 }
-                if (m - h == 2 && k != 1 && k != 3)
+                if (fine - inizio == 2 && combinazione != 1 && combinazione != 3)
                 {
-                    PunteggioSL(h + 2, m + 2, proteina, Predic, Helix);
+                    PunteggioSL(inizio + 2, fine + 2, proteina, Predic, Helix);
                     Console.WriteLine("Blocco confrontabile molto");
                 }
-                if (m - h >= 3)
+                if (fine - inizio >= 3)
                 {
 
                     Console.WriteLine("Blocco confrontabile molto");
-                    if (k == 1)
-                        PunteggioHL(h + 2, m + 2, proteina, Predic, Strand);
-                    else if (k == 2)
-                        PunteggioSL(h + 2, m + 2, proteina, Predic, Helix);
-                    else if (k == 3)
-                        PunteggioSH(h + 2, m + 2, proteina, Predic, Loop);
-                    else PunteggioSH(h + 2, m + 2, proteina, Predic, Loop);
+                    if (combinazione == 1)
+                        PunteggioHL(inizio + 2, fine + 2, proteina, Predic, Strand);
+                    else if (combinazione == 2)
+                        PunteggioSL(inizio + 2, fine + 2, proteina, Predic, Helix);
+                    else if (combinazione == 3)
+                        PunteggioSH(inizio + 2, fine + 2, proteina, Predic, Loop);
+                    else PunteggioSH(inizio + 2, fine + 2, proteina, Predic, Loop);
                 }
             }
         }
@@ -436,7 +436,7 @@ namespace HCAM
             String scelta = "O";
             String triple, corr_triple, scelta_Loop;
             int k_loop, lh = 0, lp, n;
-            int i = 0;
+            int terzetta_critica = 0;
             double punt_S = 0, punt_H = 0, punt_L = 0;
 
             //Parte per tripla
@@ -458,12 +458,12 @@ namespace HCAM
                 corr_triple = proteina[n + 1].ToString() + proteina[n].ToString() + proteina[n - 1].ToString();
                 cmd.CommandText = "SELECT * FROM Triple_CritH";
                 MySqlDataReader rdr1 = cmd.ExecuteReader();
-                while (rdr1.Read() && i == 0)
+                while (rdr1.Read() && terzetta_critica == 0)
                 {
                     if (rdr1[0].ToString().Trim() == triple || rdr1[0].ToString().Trim() == corr_triple)
                     {
                         scelta = "Helix";
-                        i = 1;
+                        terzetta_critica = 1;
                         n = lh + 1;
                         Console.WriteLine("Tripletta critica" + triple);
                     }
@@ -472,7 +472,7 @@ namespace HCAM
             }
             conn.Close();
 
-            if (i == 0)
+            if (terzetta_critica == 0)
             {
                 punt_S = punt_Strand(prima_pos, ultima_pos, proteina);
                 punt_H = punt_Helix(prima_pos, ultima_pos, proteina);
@@ -543,7 +543,7 @@ namespace HCAM
             String triple, corr_triple;
             String scelta = "O", scelta_S;
             int k_loop, lh, lp;
-            int i = 0;
+            int terzetta_critica = 0;
             double punt_S = 0, punt_L = 0, punt_H = 0;
 
             punt_S = punt_Strand(prima_pos, ultima_pos, proteina);
@@ -564,7 +564,7 @@ namespace HCAM
             {
                 lh = k_loop = 0;
                 scelta_S = scelta;
-                i = 0;
+                terzetta_critica = 0;
                 while (lp <= ultima_pos && Helix[lp - 2] == "H")
                 {
                     if (k_loop == 0) k_loop = lp;
@@ -593,16 +593,16 @@ namespace HCAM
                         MySqlCommand cmd = conn.CreateCommand();
                         for (lp = k_loop + 1; lp < lh; lp++)
                         {
-                            triple = proteina[(lp) - 1].ToString() + proteina[lp].ToString() + proteina[(lp) + 1].ToString();
-                            corr_triple = proteina[(lp) + 1].ToString() + proteina[lp].ToString() + proteina[(lp) - 1].ToString();
+                            triple = proteina[lp - 1].ToString() + proteina[lp].ToString() + proteina[lp + 1].ToString();
+                            corr_triple = proteina[lp + 1].ToString() + proteina[lp].ToString() + proteina[lp - 1].ToString();
                             cmd.CommandText = "SELECT * FROM Triple_CritH";
                             MySqlDataReader rdr1 = cmd.ExecuteReader();
-                            while (rdr1.Read() && i == 0)
+                            while (rdr1.Read() && terzetta_critica == 0)
                             {
                                 if (rdr1[0].ToString().Trim() == triple || rdr1[0].ToString().Trim() == corr_triple)
                                 {
                                     scelta_S = "Helix";
-                                    i = 1;
+                                    terzetta_critica = 1;
                                     lp = lh + 1;
                                     Console.WriteLine("Tripletta critica" + triple);
                                 }
@@ -610,7 +610,7 @@ namespace HCAM
                             rdr1.Close();
                         }
                         conn.Close();
-                        if (i == 0)
+                        if (terzetta_critica == 0)
                         {
                             punt_S = punt_Strand(k_loop, lh, proteina);
                             punt_H = punt_Helix(k_loop, lh, proteina);
@@ -647,7 +647,7 @@ namespace HCAM
             String triple, corr_triple;
             String scelta = "O", scelta_H;
             int k_strand, lh, lp;
-            int k = 0;
+            int terzetta_critica = 0;
             double punt_S = 0, punt_L = 0, punt_H = 0;
 
             punt_H = punt_Helix(prima_pos, ultima_pos, proteina);
@@ -710,17 +710,17 @@ namespace HCAM
                         MySqlCommand cmd = conn.CreateCommand();
                         for (lp = k_strand + 1; lp < lh; lp++)
                         {
-                            triple = proteina[(lp) - 1].ToString() + proteina[lp].ToString() + proteina[(lp) + 1].ToString();
-                            corr_triple = proteina[(lp) + 1].ToString() + proteina[lp].ToString() + proteina[(lp) - 1].ToString();
+                            triple = proteina[lp - 1].ToString() + proteina[lp].ToString() + proteina[lp + 1].ToString();
+                            corr_triple = proteina[lp + 1].ToString() + proteina[lp].ToString() + proteina[lp - 1].ToString();
                             cmd.CommandText = "SELECT * FROM Triple_CritH";
                             MySqlDataReader rdr1 = cmd.ExecuteReader();
-                            k = 0;
-                            while (rdr1.Read() && k == 0)
+                            terzetta_critica = 0;
+                            while (rdr1.Read() && terzetta_critica == 0)
                             {
                                 if (rdr1[0].ToString().Trim() == triple || rdr1[0].ToString().Trim() == corr_triple)
                                 {
                                     scelta_H = "Helix";
-                                    k = 1;
+                                    terzetta_critica = 1;
                                     lp = ultima_pos + 1;
                                     Console.WriteLine("Tripletta critica" + triple);
                                 }
@@ -728,7 +728,7 @@ namespace HCAM
                             rdr1.Close();
                         }
                         conn.Close();
-                        if (k == 0)
+                        if (terzetta_critica == 0)
                         {
                             punt_H = punt_Helix(k_strand, lh, proteina);
                             punt_S = punt_Strand(k_strand, lh, proteina);
@@ -791,7 +791,7 @@ namespace HCAM
         public static Double punt_Helix(int prima_pos, int ultima_pos, string proteina)
         {
             int lpv;    //La vale l
-            int k = 0;
+            int trovato = 0;
             String triple, rtriple;
             double punt = 0, tot = 0, punt_2a = 0, punt_3a = 0, ptotale = 0;
 
@@ -810,18 +810,18 @@ namespace HCAM
 
             for (lpv = prima_pos + 1; lpv < ultima_pos; lpv++)   //Da 1 a fine - racchiude molte triple Ehi
             {
-                k = 0;
+                trovato = 0;
                 triple = proteina[lpv - 1].ToString() + proteina[lpv].ToString() + proteina[lpv + 1].ToString();
                 rtriple = proteina[lpv + 1].ToString() + proteina[lpv].ToString() + proteina[lpv - 1].ToString();
                 cmd.CommandText = "SELECT * FROM Helix_" + proteina[lpv];
                 MySqlDataReader rdr1 = cmd.ExecuteReader();
                 punt = 0;
-                while (rdr1.Read() && k == 0)
+                while (rdr1.Read() && trovato == 0)
                 {
                     if (rdr1[0].ToString() == triple || rdr1[0].ToString() == rtriple)   //PUNTEGGIO
                     {
                         punt = Convert.ToDouble(rdr1[1]) / 12555;
-                        k = 1;
+                        trovato = 1;
                     }
                 }
                 rdr1.Close();
@@ -836,7 +836,7 @@ namespace HCAM
         public static Double punt_Loop(int prima_pos, int ultima_pos, string proteina)
         {
             int lpv;    //La vale l
-            int k = 0;
+            int trovato = 0;
             String triple, rtriple;
             double punt = 0, tot = 0, punt_2a = 0, punt_3a = 0, ptotale = 0;
 
@@ -855,18 +855,18 @@ namespace HCAM
 
             for (lpv = prima_pos + 1; lpv < ultima_pos; lpv++)   //Da 1 a fine - racchiude molte triple Ehi
             {
-                k = 0;
+                trovato = 0;
                 triple = proteina[lpv - 1].ToString() + proteina[lpv].ToString() + proteina[lpv + 1].ToString();
                 rtriple = proteina[lpv + 1].ToString() + proteina[lpv].ToString() + proteina[lpv - 1].ToString();
                 cmd.CommandText = "SELECT * FROM Loop_" + proteina[lpv];
                 MySqlDataReader rdr1 = cmd.ExecuteReader();
                 punt = 0;
-                while (rdr1.Read() && k == 0)
+                while (rdr1.Read() && trovato == 0)
                 {
                     if (rdr1[0].ToString() == triple || rdr1[0].ToString() == rtriple)   //PUNTEGGIO
                     {
                         punt = Convert.ToDouble(rdr1[1]) / 12555;
-                        k = 1;
+                        trovato = 1;
                     }
                 }
                 rdr1.Close();
@@ -1004,7 +1004,7 @@ namespace HCAM
             String triple, corr_triple;
             String scelta = "O";
             int lp;
-            int i = 0;
+            int terzetta_critica = 0;
             double punt_S = 0, punt_L = 0, punt_H = 0;
 
             //Parte per tripla
@@ -1022,16 +1022,16 @@ namespace HCAM
 
             for (lp = prima_pos + 1; lp < ultima_pos; lp++)  //Cerco tripla critica
             {
-                triple = proteina[(lp) - 1].ToString() + proteina[lp].ToString() + proteina[(lp) + 1].ToString();
-                corr_triple = proteina[(lp) + 1].ToString() + proteina[lp].ToString() + proteina[(lp) - 1].ToString();
+                triple = proteina[lp - 1].ToString() + proteina[lp].ToString() + proteina[lp + 1].ToString();
+                corr_triple = proteina[lp + 1].ToString() + proteina[lp].ToString() + proteina[lp - 1].ToString();
                 cmd.CommandText = "SELECT * FROM Triple_CritH";
                 MySqlDataReader rdr1 = cmd.ExecuteReader();
-                while (rdr1.Read() && i == 0)
+                while (rdr1.Read() && terzetta_critica == 0)
                 {
                     if (rdr1[0].ToString().Trim() == triple || rdr1[0].ToString().Trim() == corr_triple)
                     {
                         scelta = "Helix";
-                        i = 1;
+                        terzetta_critica = 1;
                         Console.WriteLine("Tripletta critica" + triple);
                     }
                 }
@@ -1039,7 +1039,7 @@ namespace HCAM
             }
             conn.Close();
 
-            if (i == 0)
+            if (terzetta_critica == 0)
             {
                 punt_S = punt_Strand(prima_pos, ultima_pos, proteina);
                 punt_H = punt_Helix(prima_pos, ultima_pos, proteina);
