@@ -517,6 +517,7 @@ namespace BBSP{
             }
             catch (Exception exc) {
                 Console.WriteLine(exc.Message);
+                throw;
             }
 
             MySqlConnection conn2 = new MySqlConnection(Properties.Settings.Default.ConnectionString);
@@ -525,6 +526,7 @@ namespace BBSP{
             }
             catch (Exception exc) {
                 Console.WriteLine(exc.Message);
+                throw;
             }
 
             MySqlCommand cmdPred = connPred.CreateCommand();
@@ -608,6 +610,7 @@ namespace BBSP{
             }
             catch (Exception exc) {
                 Console.WriteLine(exc.Message);
+                throw;
             }
 
             MySqlConnection conn2 = new MySqlConnection(Properties.Settings.Default.ConnectionString);
@@ -616,6 +619,7 @@ namespace BBSP{
             }
             catch (Exception exc) {
                 Console.WriteLine(exc.Message);
+                throw;
             }
 
             MySqlCommand cmdPred = connPred.CreateCommand();

@@ -46,6 +46,7 @@ namespace BBSP
             {
                 Console.WriteLine(e.Message);
                 MessageBox.Show(e.Message);
+                throw;
             }
             MySqlCommand cmd = cn.CreateCommand();
             cmd.CommandText = "SELECT Prediz_T FROM `P" + FilterBBSP.proteina.Replace("`", "``") + "` WHERE Indice BETWEEN @inizio AND @fine";
@@ -73,7 +74,7 @@ namespace BBSP
             //Predice struttura secondaria con PRED-CLASS in funzione di sequence e la inserisce in prediction
             MySqlConnection cn = new MySqlConnection(Properties.Settings.Default.ConnectionString);
             try { cn.Open(); }
-            catch (Exception e) { Console.WriteLine(e.Message); }
+            catch (Exception e) { Console.WriteLine(e.Message); throw; }
             MySqlCommand cmd = cn.CreateCommand();
             cmd.CommandText = "SELECT Sequence, Inizio FROM Global WHERE ID=@id";
             cmd.Parameters.AddWithValue("@id", sequence.IdCL);

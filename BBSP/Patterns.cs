@@ -18,6 +18,7 @@ namespace BBSP
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                throw;
             }
 
             MySqlCommand cmd;
@@ -191,6 +192,7 @@ namespace BBSP
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                throw;
             }
 
             MySqlCommand cmd;
@@ -364,6 +366,7 @@ namespace BBSP
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                throw;
             }
 
             MySqlCommand cmd;

@@ -89,7 +89,7 @@ namespace BBSP
         {
             int i;
             #region Palindrome
-            for (i = 0; i < proteina.Length-2; i++)
+            for (i = 0; i < proteina.Length-1; i++)
             {
                 #region GG
                 if (proteina[i].ToString() == "G" && proteina[i + 1].ToString() == "G")
@@ -382,7 +382,7 @@ namespace BBSP
 
             while (i <= Strand.Length - 1)
             {
-                ultima = prima = 0;
+                ultima = prima = -1;
 
                 #region SH
 
@@ -390,11 +390,11 @@ namespace BBSP
                 {
                     while (i < Strand.Length && Strand[i] == "S" && Helix[i] == "H" && Predic[i + 2] == "O")
                     {
-                        if (prima == 0)
+                        if (prima == -1)
                             prima = i;
                         i++;
                     }
-                    if (prima != 0)
+                    if (prima != -1)
                     { 
                         ultima = i - 1;
                         i--;
@@ -413,16 +413,16 @@ namespace BBSP
                 #endregion
 
                 #region SL
-                ultima = prima = 0;
+                ultima = prima = -1;
                 if (Strand[i] == "S" && Helix[i] == "O" && Loop[i] == "L")
                 {
                     while (i < Strand.Length && Strand[i] == "S"  && Loop[i] == "L" && Predic[i + 2] == "O")
                     {
-                        if (prima == 0)
+                        if (prima == -1)
                             prima = i;
                         i++;
                     }
-                    if (prima != 0)
+                    if (prima != -1)
                     {
                         ultima = i - 1;
                         i -= 1;
@@ -441,16 +441,16 @@ namespace BBSP
                 #endregion
 
                 #region HL
-                ultima = prima = 0;
+                ultima = prima = -1;
                 if (Strand[i] == "O" && Helix[i] == "H" && Loop[i] == "L")
                 {
                     while (i < Strand.Length && Helix[i] == "H" && Loop[i] == "L" && Predic[i + 2] == "O")
                     {
-                        if (prima == 0)
+                        if (prima == -1)
                             prima = i;
                         i++;
                     }
-                    if (prima != 0)
+                    if (prima != -1)
                     {
                         ultima = i - 1;
                         i -= 1;
@@ -469,13 +469,13 @@ namespace BBSP
 
                 #region SHL
 
-                ultima = prima = 0;
+                ultima = prima = -1;
                 controllo = 0;
                 if (Strand[i] == "S" && Helix[i] == "H" && Loop[i] == "L" && Predic[i + 2] == "O")
                 {
                     while (controllo == 0 && Predic[i + 2] == "O")
                     {
-                        if (prima == 0)
+                        if (prima == -1)
                             prima = i;
                         i++;
                         if (i == Strand.Length)
@@ -500,7 +500,7 @@ namespace BBSP
                         }
 
                     }
-                    if (prima != 0)
+                    if (prima != -1)
                     {
                         ultima = i - 1;
                         i -= 1;
@@ -554,6 +554,7 @@ namespace BBSP
             catch (Exception err)
             {
                 Console.WriteLine(err.Message);
+                throw;
             }
 
             MySqlCommand myCommand = Connection.CreateCommand();
@@ -714,6 +715,7 @@ namespace BBSP
                         catch (Exception err)
                         {
                             Console.WriteLine(err.Message);
+                            throw;
                         }
 
                         MySqlCommand myCommand = Connection.CreateCommand();
@@ -755,7 +757,7 @@ namespace BBSP
                     }
                     #endregion
                     #region Helix/Loop
-                    else if (struttura == "Helix")
+                    else if (struttura == "Loop")
                     {
                         pH = punt_Helix(inizio, fine, proteina);
                         pL = punt_Loop(inizio, fine, proteina);
@@ -848,6 +850,7 @@ namespace BBSP
                         catch (Exception err)
                         {
                             Console.WriteLine(err.Message);
+                            throw;
                         }
 
                         MySqlCommand myCommand = Connection.CreateCommand();
@@ -909,6 +912,7 @@ namespace BBSP
             catch (Exception err)
             {
                 Console.WriteLine(err.Message);
+                throw;
             }
 
             MySqlCommand myCommand = Connection.CreateCommand();
@@ -956,6 +960,7 @@ namespace BBSP
             catch (Exception err)
             {
                 Console.WriteLine(err.Message);
+                throw;
             }
 
             MySqlCommand myCommand = Connection.CreateCommand();
@@ -1004,6 +1009,7 @@ namespace BBSP
             catch (Exception err)
             {
                 Console.WriteLine(err.Message);
+                throw;
             }
 
             MySqlCommand myCommand = Connection.CreateCommand();
@@ -1093,6 +1099,7 @@ namespace BBSP
             catch (Exception err)
             {
                 Console.WriteLine(err.Message);
+                throw;
             }
 
             MySqlCommand myCommand = Connection.CreateCommand();

@@ -8,7 +8,7 @@ namespace HCAM{
             //Matrice delle corrispondenze
             String [,] corrispondenze = new string [57,idro.Length];
            
-            MySqlConnection cnn = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
+            using MySqlConnection cnn = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
             try
             {
                 cnn.Open();
@@ -17,6 +17,7 @@ namespace HCAM{
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                throw;
             }
            //Dichiarazioni
             int i;
@@ -118,7 +119,7 @@ namespace HCAM{
             //Matrice delle corrispondenze
             String[,] corrispondenze = new string[58, idro.Length];
 
-            MySqlConnection cnn = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
+            using MySqlConnection cnn = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
             try
             {
                 cnn.Open();
@@ -127,6 +128,7 @@ namespace HCAM{
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                throw;
             }
             //Dichiarazioni
             int i;
@@ -226,7 +228,7 @@ namespace HCAM{
             //Matrice delle corrispondenze
             String[,] corrispondenze = new string[42, idro.Length];
 
-            MySqlConnection cnn = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
+            using MySqlConnection cnn = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
             try
             {
                 cnn.Open();
@@ -235,6 +237,7 @@ namespace HCAM{
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                throw;
             }
             //Dichiarazioni
             int i;

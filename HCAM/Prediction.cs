@@ -75,7 +75,7 @@ namespace HCAM
         {
             int i = 0;
 
-            for (i = 0; i < proteina.Length - 2; i++)
+            for (i = 0; i < proteina.Length - 1; i++)
             {
                 if (proteina[i].ToString() == "G" && proteina[i + 1].ToString() == "G")
                 {
@@ -333,17 +333,17 @@ namespace HCAM
 
             for (i = 0; i < Strand.Length; i++)
             {
-                fine_blocco = inizio_blocco = 0;
+                fine_blocco = inizio_blocco = -1;
                 if (Strand[i] == "S" && Helix[i] == "H" && Loop[i] == "O")
                 {
                     while (i < Strand.Length && Strand[i] == "S" && Helix[i] == "H" && Predic[i + 2] == "O")
                     {
-                        if (inizio_blocco == 0)
+                        if (inizio_blocco == -1)
                             inizio_blocco = i;
                         i++;
                     }
                 }
-                if (inizio_blocco != 0)
+                if (inizio_blocco != -1)
                 {
                     fine_blocco = i - 1;
                     i--;
@@ -357,17 +357,17 @@ namespace HCAM
                 if (fine_blocco - inizio_blocco == 2)
                     i--;
                 
-                fine_blocco = inizio_blocco = 0;
+                fine_blocco = inizio_blocco = -1;
                 if (Strand[i] == "S" && Helix[i] == "O" && Loop[i] == "L")
                 {
                     while (i < Strand.Length && Strand[i] == "S" && Loop[i] == "L" && Predic[i + 2] == "O")
                     {
-                        if (inizio_blocco == 0)
+                        if (inizio_blocco == -1)
                             inizio_blocco = i;
                         i++;
                     }
                 }
-                if (inizio_blocco != 0)
+                if (inizio_blocco != -1)
                 {
                     fine_blocco = i - 1;
                     i--;
@@ -382,17 +382,17 @@ namespace HCAM
                 if (fine_blocco - inizio_blocco == 2)
                     i--;
                
-                fine_blocco = inizio_blocco = 0;
+                fine_blocco = inizio_blocco = -1;
                 if (Strand[i] == "O" && Helix[i] == "H" && Loop[i] == "L")
                 {
                     while (i < Strand.Length && Helix[i] == "H" && Loop[i] == "L" && Predic[i + 2] == "O")
                     {
-                        if (inizio_blocco == 0)
+                        if (inizio_blocco == -1)
                             inizio_blocco = i;
                         i++;
                     }
                 }
-                if (inizio_blocco != 0)
+                if (inizio_blocco != -1)
                 {
                     fine_blocco = i - 1;
                     i--;
@@ -406,13 +406,13 @@ namespace HCAM
                 if (fine_blocco - inizio_blocco == 2)
                     i--;
 
-                fine_blocco = inizio_blocco = 0;
+                fine_blocco = inizio_blocco = -1;
                 combinazione = 0;
                 if (Strand[i] == "S" && Helix[i] == "H" && Loop[i] == "L" && Predic[i + 2] == "O")
                 {
                     while (combinazione == 0 && Predic[i + 2] == "O")
                     {
-                        if (inizio_blocco == 0)
+                        if (inizio_blocco == -1)
                             inizio_blocco = i;
                         i++;
                         if (i == Strand.Length)
@@ -438,7 +438,7 @@ namespace HCAM
                     }
                 }
 
-                if (inizio_blocco != 0)
+                if (inizio_blocco != -1)
                 {
                     fine_blocco = i - 1;
                     i--;
@@ -478,7 +478,7 @@ namespace HCAM
             double punteggioH = 0;
             double punteggioL = 0;
 
-            MySqlConnection conn = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
+            using MySqlConnection conn = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
             try
             {
                 conn.Open();
@@ -487,6 +487,7 @@ namespace HCAM
             catch (System.Exception erroreDb)
             {
                 Console.WriteLine(erroreDb.Message);
+                throw;
             }
             MySqlCommand cmd;
             MySqlDataReader reader;
@@ -634,7 +635,7 @@ namespace HCAM
                     Console.WriteLine("SubGroup H");
                     if (scelta == "Strand")
                     {
-                        MySqlConnection conn = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
+                        using MySqlConnection conn = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
                         try
                         {
                             conn.Open();
@@ -643,6 +644,7 @@ namespace HCAM
                         catch (System.Exception erroreDb)
                         {
                             Console.WriteLine(erroreDb.Message);
+                            throw;
                         }
                         MySqlCommand cmd;
                         MySqlDataReader reader;
@@ -684,7 +686,7 @@ namespace HCAM
                         for (i = inizio; i <= fine; i++)
                             Predic[i] = scelta2;
                     }
-                    else if (scelta == "Helix")
+                    else if (scelta == "Loop")
                     {
                         punteggioH = punt_Helix(inizio, fine, proteina);
                         punteggioL = punt_Loop(inizio, fine, proteina);
@@ -769,7 +771,7 @@ namespace HCAM
                     }
                     else if (scelta == "Helix")
                     {
-                        MySqlConnection conn = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
+                        using MySqlConnection conn = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
                         try
                         {
                             conn.Open();
@@ -778,6 +780,7 @@ namespace HCAM
                         catch (System.Exception erroreDb)
                         {
                             Console.WriteLine(erroreDb.Message);
+                            throw;
                         }
                         MySqlCommand cmd;
                         MySqlDataReader reader;
@@ -833,7 +836,7 @@ namespace HCAM
             string terzetta_r;
             double punt = 0;
             double total = 0;
-            MySqlConnection conn = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
+            using MySqlConnection conn = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
             try
             {
                 conn.Open();
@@ -842,6 +845,7 @@ namespace HCAM
             catch (System.Exception erroreDb)
             {
                 Console.WriteLine(erroreDb.Message);
+                throw;
             }
             MySqlCommand cmd;
             MySqlDataReader reader;
@@ -879,7 +883,7 @@ namespace HCAM
             string terzetta_r;
             double punt = 0;
             double total = 0;
-            MySqlConnection conn = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
+            using MySqlConnection conn = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
             try
             {
                 conn.Open();
@@ -888,6 +892,7 @@ namespace HCAM
             catch (System.Exception erroreDb)
             {
                 Console.WriteLine(erroreDb.Message);
+                throw;
             }
             MySqlCommand cmd;
             MySqlDataReader reader;
@@ -927,7 +932,7 @@ namespace HCAM
             string terzetta_r;
             double punt = 0;
             double total = 0;
-            MySqlConnection conn = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
+            using MySqlConnection conn = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
             try
             {
                 conn.Open();
@@ -936,6 +941,7 @@ namespace HCAM
             catch (System.Exception erroreDb)
             {
                 Console.WriteLine(erroreDb.Message);
+                throw;
             }
             MySqlCommand cmd;
             MySqlDataReader reader;
@@ -1010,7 +1016,7 @@ namespace HCAM
             double punteggioH = 0;
             double punteggioL = 0;
 
-            MySqlConnection conn = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
+            using MySqlConnection conn = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
             try
             {
                 conn.Open();
@@ -1019,6 +1025,7 @@ namespace HCAM
             catch (System.Exception erroreDb)
             {
                 Console.WriteLine(erroreDb.Message);
+                throw;
             }
             MySqlCommand cmd;
             MySqlDataReader reader;

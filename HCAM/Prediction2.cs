@@ -71,7 +71,7 @@ namespace HCAM
         {
             int k = 0;
 
-            for (k = 0; k < proteina.Length - 2; k++)   // GG RG GS GN GD PG PS PN PD
+            for (k = 0; k < proteina.Length - 1; k++)   // GG RG GS GN GD PG PS PN PD
             {
                 if (proteina[k].ToString() == "G" && proteina[k + 1].ToString() == "G")
                 {
@@ -197,7 +197,7 @@ namespace HCAM
                 else
                 {
                     //problemi con confronto oo dato che Strandpredic[k] IN MEZZO ALLO STRAND è comunque S
-                    if (proteina[k].ToString() == "A" && proteina[k + 1].ToString() == "P" && (Loop[k] == "O" || Loop[k - 1] == "O" || Loop[k] == "O"))   // APxxxx APE APH APS APG APN 
+                    if (proteina[k].ToString() == "A" && proteina[k + 1].ToString() == "P" && (Loop[k - 2] == "O" || Loop[k - 1] == "O" || Loop[k] == "O"))   // APxxxx APE APH APS APG APN 
                         if (proteina[k + 2].ToString() == "E" || proteina[k + 2].ToString() == "H" || proteina[k + 2].ToString() == "S" || proteina[k + 2].ToString() == "G" || proteina[k + 2].ToString() == "N")
                         {
                             Predic[k] = Predic[k + 1] = Predic[k + 2] = "Loop";
@@ -312,16 +312,16 @@ namespace HCAM
             int j, inizio = 0, fine = 0, combinazione = 0;
             for (j = 0; j < Strand.Length; j++)  //Ricerca blocchi S-H
             {
-                fine = inizio = 0;
+                fine = inizio = -1;
                 if (Strand[j] == "S" && Helix[j] == "H" && Loop[j] == "O")  //S-H
                 {
                     while (j < Strand.Length && Strand[j] == "S" && Helix[j] == "H" && Predic[j + 2] == "O")
                     {
-                        if (inizio == 0) inizio = j;
+                        if (inizio == -1) inizio = j;
                         j++;
                     }
                 }
-                if (inizio != 0)
+                if (inizio != -1)
                 {
                     fine = j - 1;
                     j--;
@@ -336,16 +336,16 @@ namespace HCAM
                 if (fine - inizio == 2) j--;
 
 
-                fine = inizio = 0;
+                fine = inizio = -1;
                 if (Strand[j] == "S" && Helix[j] == "O" && Loop[j] == "L")  //S-L
                 {
                     while (j < Strand.Length && Strand[j] == "S" && Loop[j] == "L" && Predic[j + 2] == "O")
                     {
-                        if (inizio == 0) inizio = j;
+                        if (inizio == -1) inizio = j;
                         j++;
                     }
                 }
-                if (inizio != 0)
+                if (inizio != -1)
                 {
                     fine = j - 1;
                     j--;
@@ -358,16 +358,16 @@ namespace HCAM
                 }
                 if (fine - inizio == 2) j--;
 
-                fine = inizio = 0;
+                fine = inizio = -1;
                 if (Strand[j] == "O" && Helix[j] == "H" && Loop[j] == "L")  //H-L
                 {
                     while (j < Strand.Length && Helix[j] == "H" && Loop[j] == "L" && Predic[j + 2] == "O")
                     {
-                        if (inizio == 0) inizio = j;
+                        if (inizio == -1) inizio = j;
                         j++;
                     }
                 }
-                if (inizio != 0)
+                if (inizio != -1)
                 {
                     fine = j - 1;
                     j--;
@@ -380,13 +380,13 @@ namespace HCAM
                 }
                 if (fine - inizio == 2) j--;
 
-                fine = inizio = 0;
+                fine = inizio = -1;
                 combinazione = 0;
                 if (Strand[j] == "S" && Helix[j] == "H" && Loop[j] == "L" && Predic[j + 2] == "O")  //S-H-L
                 {
                     while (combinazione == 0 && Predic[j + 2] == "O")
                     {
-                        if (inizio == 0) inizio = j;
+                        if (inizio == -1) inizio = j;
                         j++;
                         if (j == Strand.Length) break;
                         if (Helix[j] == "O")
@@ -406,7 +406,7 @@ namespace HCAM
                         }
                     }
                 }
-                if (inizio != 0)
+                if (inizio != -1)
                 {
                     fine = j - 1;
                     j--;
@@ -440,7 +440,7 @@ namespace HCAM
             double punt_S = 0, punt_H = 0, punt_L = 0;
 
             //Parte per tripla
-            MySqlConnection conn = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
+            using MySqlConnection conn = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
             try
             {
                 conn.Open();
@@ -448,6 +448,7 @@ namespace HCAM
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                throw;
             }
 
             MySqlCommand cmd = conn.CreateCommand();
@@ -580,7 +581,7 @@ namespace HCAM
                     Console.WriteLine("SottoGruppo H");
                     if (scelta == "Strand")
                     {
-                        MySqlConnection conn = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
+                        using MySqlConnection conn = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
                         try
                         {
                             conn.Open();
@@ -588,6 +589,7 @@ namespace HCAM
                         catch (Exception ex)
                         {
                             Console.WriteLine(ex.Message);
+                            throw;
                         }
 
                         MySqlCommand cmd = conn.CreateCommand();
@@ -697,7 +699,7 @@ namespace HCAM
                     }
                     else if (scelta == "Helix")
                     {
-                        MySqlConnection conn = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
+                        using MySqlConnection conn = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
                         try
                         {
                             conn.Open();
@@ -705,6 +707,7 @@ namespace HCAM
                         catch (Exception ex)
                         {
                             Console.WriteLine(ex.Message);
+                            throw;
                         }
 
                         MySqlCommand cmd = conn.CreateCommand();
@@ -752,7 +755,7 @@ namespace HCAM
             String triple, rtriple;
             double punt = 0, tot = 0, punt_2a = 0, punt_3a = 0, ptotale = 0;
 
-            MySqlConnection conn = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
+            using MySqlConnection conn = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
             try
             {
                 conn.Open();
@@ -760,6 +763,7 @@ namespace HCAM
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                throw;
             }
 
             MySqlCommand cmd = conn.CreateCommand();
@@ -795,7 +799,7 @@ namespace HCAM
             String triple, rtriple;
             double punt = 0, tot = 0, punt_2a = 0, punt_3a = 0, ptotale = 0;
 
-            MySqlConnection conn = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
+            using MySqlConnection conn = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
             try
             {
                 conn.Open();
@@ -803,6 +807,7 @@ namespace HCAM
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                throw;
             }
 
             MySqlCommand cmd = conn.CreateCommand();
@@ -840,7 +845,7 @@ namespace HCAM
             String triple, rtriple;
             double punt = 0, tot = 0, punt_2a = 0, punt_3a = 0, ptotale = 0;
 
-            MySqlConnection conn = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
+            using MySqlConnection conn = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
             try
             {
                 conn.Open();
@@ -848,6 +853,7 @@ namespace HCAM
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                throw;
             }
 
             MySqlCommand cmd = conn.CreateCommand();
@@ -882,7 +888,7 @@ namespace HCAM
         {
             double punt = 0;
 
-            MySqlConnection conn = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
+            using MySqlConnection conn = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
             try
             {
                 conn.Open();
@@ -890,6 +896,7 @@ namespace HCAM
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                throw;
             }
 
             MySqlCommand cmd = conn.CreateCommand();
@@ -914,7 +921,7 @@ namespace HCAM
         {
             double punt = 0;
 
-            MySqlConnection conn = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
+            using MySqlConnection conn = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
             try
             {
                 conn.Open();
@@ -922,6 +929,7 @@ namespace HCAM
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                throw;
             }
 
             MySqlCommand cmd = conn.CreateCommand();
@@ -945,7 +953,7 @@ namespace HCAM
         {
             double punt = 0;
 
-            MySqlConnection conn = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
+            using MySqlConnection conn = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
             try
             {
                 conn.Open();
@@ -953,6 +961,7 @@ namespace HCAM
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                throw;
             }
 
             MySqlCommand cmd = conn.CreateCommand();
@@ -1008,7 +1017,7 @@ namespace HCAM
             double punt_S = 0, punt_L = 0, punt_H = 0;
 
             //Parte per tripla
-            MySqlConnection conn = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
+            using MySqlConnection conn = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
             try
             {
                 conn.Open();
@@ -1016,6 +1025,7 @@ namespace HCAM
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                throw;
             }
 
             MySqlCommand cmd = conn.CreateCommand();

@@ -78,7 +78,7 @@ namespace HCAM
             int i = 0;
 
             //Earlier
-            while (i < proteina.Length - 2)
+            while (i < proteina.Length - 1)
             {
                 if (proteina[i].ToString() == "G" && proteina[i + 1].ToString() == "G") { Predic[i] = Predic[i + 1] = "Loop"; Console.Write(proteina[i]); }
 
@@ -232,64 +232,64 @@ namespace HCAM
 
             for (i = 0; i < Strand.Length; i++)
             {
-                fine = inizio = 0;
+                fine = inizio = -1;
 
                 //Helix-Strand
                 if (Strand[i] == "S" && Helix[i] == "H" && Loop[i] == "O")
                 {
                     while (i < Strand.Length && Strand[i] == "S" && Helix[i] == "H"  && Predic[i + 2] == "O")
                     {
-                        if (inizio == 0) { inizio = i;}
+                        if (inizio == -1) { inizio = i;}
                         i++;
                     }
                 }
-                if (inizio != 0) { fine = i - 1; i--; Console.WriteLine("Block S-H start " + (inizio + 2) + " finish " + (fine + 2)); }
+                if (inizio != -1) { fine = i - 1; i--; Console.WriteLine("Block S-H start " + (inizio + 2) + " finish " + (fine + 2)); }
 
                 if (fine - inizio >= 3) { Console.WriteLine("Comparable block"); PunteggioSH(inizio + 2, fine + 2, proteina, Predic, Loop); }
                 if (fine - inizio == 2) { i--; }
 
                 //Strand-Loop
-                fine = inizio = 0;
+                fine = inizio = -1;
                 if (Strand[i] == "S" && Helix[i] == "O" && Loop[i] == "L")
                 {
                     while (i < Strand.Length && Strand[i] == "S" && Loop[i] == "L" && Predic[i + 2] == "O")
                     {
-                        if (inizio == 0) { inizio = i; }
+                        if (inizio == -1) { inizio = i; }
                         i++;
                     }
                 }
 
-                if (inizio != 0) { fine = i - 1; i--; Console.WriteLine("Block S-L start " + (inizio + 2) + " finish " + (fine + 2)); }
+                if (inizio != -1) { fine = i - 1; i--; Console.WriteLine("Block S-L start " + (inizio + 2) + " finish " + (fine + 2)); }
 
                 if (fine - inizio >= 2) { Console.WriteLine("Comparable block"); PunteggioSL(inizio + 2, fine + 2, proteina, Predic, Helix); }
                 if (fine - inizio == 2) { i--; }
 
                 //Helix-L
-                fine = inizio = 0;
+                fine = inizio = -1;
                 if (Strand[i] == "O" && Helix[i] == "H" && Loop[i] == "L")
                 {
                    
                     while (i < Strand.Length && Helix[i] == "H" && Loop[i] == "L" && Predic[i + 2] == "O")
                     {
-                        if (inizio == 0) { inizio = i; }
+                        if (inizio == -1) { inizio = i; }
                         i++;
                     }
                 }
 
 
-                if (inizio != 0) { fine = i - 1; i--; Console.WriteLine("Block H-L start " + (inizio + 2) + " finish " + (fine + 2)); }
+                if (inizio != -1) { fine = i - 1; i--; Console.WriteLine("Block H-L start " + (inizio + 2) + " finish " + (fine + 2)); }
 
                 if (fine - inizio >= 3) { Console.WriteLine("Comparable block"); PunteggioHL(inizio + 2, fine + 2, proteina, Predic, Strand); }
                 if (fine - inizio == 2) { i--; }
 
                 //Helix-Strand-L
-                fine = inizio = 0;
+                fine = inizio = -1;
                 combinazione = 0;
                 if (Strand[i] == "S" && Helix[i] == "H" && Loop[i] == "L" && Predic[i + 2] == "O")
                 {
                     while (combinazione == 0 && Predic[i + 2] == "O")
                     {
-                        if (inizio == 0) { inizio = i; }
+                        if (inizio == -1) { inizio = i; }
                         i++;
                         if (i == Strand.Length) break;
 
@@ -300,7 +300,7 @@ namespace HCAM
                 }
 
 
-                if (inizio != 0) { fine = i - 1; i--; Console.WriteLine("Block S-H-L start " + (inizio + 2) + " finish " + (fine + 2)); }
+                if (inizio != -1) { fine = i - 1; i--; Console.WriteLine("Block S-H-L start " + (inizio + 2) + " finish " + (fine + 2)); }
 
                 if (fine - inizio == 2 && combinazione != 1 && combinazione != 3) { PunteggioSL(inizio + 2, fine + 2, proteina, Predic, Helix); Console.WriteLine("Comparable block"); }
                 if (fine - inizio >= 3) { Console.WriteLine("Comparable block"); if (combinazione == 1) PunteggioHL(inizio + 2, fine + 2, proteina, Predic, Strand); else if (combinazione == 2) PunteggioSL(inizio + 2, fine + 2, proteina, Predic, Helix); else if (combinazione == 3) PunteggioSH(inizio + 2, fine + 2, proteina, Predic, Loop); else PunteggioSH(inizio + 2, fine + 2, proteina, Predic, Loop); }
@@ -325,8 +325,8 @@ namespace HCAM
      
 
             // Apro la connessione per le triple critiche
-            MySqlConnection myConnection1 = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
-            try{myConnection1.Open();}catch (Exception e){Console.WriteLine(e.Message);}
+            using MySqlConnection myConnection1 = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
+            try{myConnection1.Open();}catch (Exception e){Console.WriteLine(e.Message); throw;}
             MySqlCommand myCommand1 = myConnection1.CreateCommand();
 
 
@@ -487,9 +487,9 @@ namespace HCAM
                     {
                       
                       // Apro la connessione per le triple critiche
-                        MySqlConnection myConnection1 = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
+                        using MySqlConnection myConnection1 = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
                         try { myConnection1.Open(); }
-                        catch (Exception e) { Console.WriteLine(e.Message); }
+                        catch (Exception e) { Console.WriteLine(e.Message); throw; }
                         MySqlCommand myCommand1 = myConnection1.CreateCommand();
 
                         // Elaboro le triple dell'elica. Se è stata riscontrata una tripletta critica l'oggetto diventa Elica.
@@ -620,9 +620,9 @@ namespace HCAM
                     else if (risultato == "Helix")
                     {
                         // Apro la connessione per le triple critiche
-                        MySqlConnection myConnection1 = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
+                        using MySqlConnection myConnection1 = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
                         try { myConnection1.Open(); }
-                            catch (Exception e) { Console.WriteLine(e.Message); }
+                            catch (Exception e) { Console.WriteLine(e.Message); throw; }
                         MySqlCommand myCommand1 = myConnection1.CreateCommand();
 
                         // Elaboro le triple dell'elica. Se è stata riscontrata una tripletta critica l'oggetto diventa Elica.
@@ -696,9 +696,9 @@ namespace HCAM
 
 
             // Apro la connessione
-            MySqlConnection myConnection = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
+            using MySqlConnection myConnection = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
             try { myConnection.Open(); }
-            catch (Exception e) { Console.WriteLine(e.Message); }
+            catch (Exception e) { Console.WriteLine(e.Message); throw; }
             MySqlCommand myCommand = myConnection.CreateCommand();
 
             for (pos = prima_pos + 1; pos < ultima_pos; pos++)
@@ -758,9 +758,9 @@ namespace HCAM
 
             // Apro la connessione
 
-            MySqlConnection myConnection = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
+            using MySqlConnection myConnection = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
             try { myConnection.Open(); }
-            catch (Exception e) { Console.WriteLine(e.Message); }
+            catch (Exception e) { Console.WriteLine(e.Message); throw; }
             MySqlCommand myCommand = myConnection.CreateCommand();
 
             for (pos = prima_pos + 1; pos < ultima_pos; pos++)
@@ -825,9 +825,9 @@ namespace HCAM
 
 
             // Apro la connessione
-            MySqlConnection myConnection = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
+            using MySqlConnection myConnection = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
             try { myConnection.Open(); }
-            catch (Exception e) { Console.WriteLine(e.Message); }
+            catch (Exception e) { Console.WriteLine(e.Message); throw; }
             MySqlCommand myCommand = myConnection.CreateCommand();
 
             for (pos = prima_pos + 1; pos < ultima_pos; pos++)
@@ -878,9 +878,9 @@ namespace HCAM
             double punteggio_coppia_strand = 0;
 
             // Apro la connessione
-            MySqlConnection myConnection = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
+            using MySqlConnection myConnection = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
             try { myConnection.Open(); }
-            catch (Exception e) { Console.WriteLine(e.Message); }
+            catch (Exception e) { Console.WriteLine(e.Message); throw; }
             MySqlCommand myCommand = myConnection.CreateCommand();
 
             myCommand.CommandText = "SELECT * FROM StrandCoppie_" + coppia[0].ToString();
@@ -913,9 +913,9 @@ namespace HCAM
             Console.WriteLine("Lavoro su coppie" + coppia);
 
             // Apro la connessione
-            MySqlConnection myConnection = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
+            using MySqlConnection myConnection = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
             try { myConnection.Open(); }
-            catch (Exception e) { Console.WriteLine(e.Message); }
+            catch (Exception e) { Console.WriteLine(e.Message); throw; }
             MySqlCommand myCommand = myConnection.CreateCommand();
 
             myCommand.CommandText = "SELECT * FROM HelixCoppie_" + coppia[0].ToString();
@@ -947,9 +947,9 @@ namespace HCAM
             double punteggio_coppia_strand = 0;
 
             // Apro la connessione
-            MySqlConnection myConnection = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
+            using MySqlConnection myConnection = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
             try { myConnection.Open(); }
-            catch (Exception e) { Console.WriteLine(e.Message); }
+            catch (Exception e) { Console.WriteLine(e.Message); throw; }
             MySqlCommand myCommand = myConnection.CreateCommand();
 
             myCommand.CommandText = "SELECT * FROM LoopCoppie_" + coppia[0].ToString();
@@ -1118,9 +1118,9 @@ namespace HCAM
 
 
             // Apro la connessione per le triple critiche
-            MySqlConnection myConnection1 = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
+            using MySqlConnection myConnection1 = new MySqlConnection(Properties.Settings.Default.PatternConnectionString);
             try { myConnection1.Open(); }
-            catch (Exception e) { Console.WriteLine(e.Message); }
+            catch (Exception e) { Console.WriteLine(e.Message); throw; }
             MySqlCommand myCommand1 = myConnection1.CreateCommand();
 
 

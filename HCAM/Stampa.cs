@@ -16,11 +16,12 @@ namespace HCAM
         public static void DataBase(string nome, string proteina,string[] Strand, string[] Helix, string[] Loop,
             string[] Predic, string[] Predic2, string[] Predic3) {
             string tabella = NomeTabella(nome);
-            MySqlConnection connection1 = new MySqlConnection(Properties.Settings.Default.PredizioniConnectionString);
+            using MySqlConnection connection1 = new MySqlConnection(Properties.Settings.Default.PredizioniConnectionString);
             try {
                 connection1.Open();
             } catch {
                 Console.WriteLine("Nessuna");
+                throw;
             }
             MySqlCommand cmd = connection1.CreateCommand();
             cmd.CommandText = "DROP TABLE IF EXISTS " + tabella;
@@ -28,7 +29,7 @@ namespace HCAM
             connection1.Close();
 
 
-            MySqlConnection connection = new MySqlConnection(Properties.Settings.Default.PredizioniConnectionString);
+            using MySqlConnection connection = new MySqlConnection(Properties.Settings.Default.PredizioniConnectionString);
             try
             {
                 connection.Open();
@@ -36,6 +37,7 @@ namespace HCAM
             catch
             {
                 Console.WriteLine("Nessuna");
+                throw;
             }
             MySqlCommand cref = connection.CreateCommand();
             cref.CommandText = "CREATE TABLE " + tabella + " (Indice int Not Null,Amino varchar(1) Not Null,"+
@@ -50,15 +52,17 @@ namespace HCAM
             catch (Exception z)
             {
                 Console.WriteLine(z.Message);
+                throw;
             }
 
             connection.Close();
 
-            MySqlConnection conne = new MySqlConnection(Properties.Settings.Default.PredizioniConnectionString);
+            using MySqlConnection conne = new MySqlConnection(Properties.Settings.Default.PredizioniConnectionString);
             try {
                 conne.Open();
             } catch (Exception e) {
                 Console.WriteLine(e.Message);
+                throw;
             }
             MySqlCommand can;
             can = conne.CreateCommand();

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
 using HCAM;
+using MySql.Data.MySqlClient;
 using Xunit;
 
 namespace Tests
@@ -127,6 +128,14 @@ namespace Tests
                     Assert.Equal(atteso, string.Concat(predic.Select(p => p == "Loop" ? "L" : ".")));
                 }
             }
+            //La coppia GG nelle ultime due posizioni; APE con fuori da un loop solo la posizione di A
+            foreach (Action<string, string[], string[]> palindrome in
+                new Action<string, string[], string[]>[] { Prediction.Palindrome, Prediction2.Palindrome, Prediction3.Palindrome, BBSP.Prediction.Palindrome })
+            {
+                string[] predic = Enumerable.Repeat("O", 9).ToArray();
+                palindrome("KKKAPEKGG", predic, Stati("LOLLL"));
+                Assert.Equal("...LLL.LL", string.Concat(predic.Select(p => p == "Loop" ? "L" : ".")));
+            }
         }
 
         static string[] Stati(string stati)
@@ -139,14 +148,16 @@ namespace Tests
         public void Blocchi_fino_all_ultima_posizione()
         {
             Program.FileIdro();   //Prediction3 legge la polarità dalla scala
-            //Blocco S-H con un sottogruppo L in coda, poi blocco S-H-L: entrambi arrivano all'ultima posizione
-            foreach (string loop in new[] { "OOOOOLLL", "OLLLLLLL" })
+            //Blocco S-H con un sottogruppo L in coda, poi blocco S-H-L: entrambi arrivano all'ultima posizione; lo stesso S-H dalla posizione 0
+            foreach (string stati in new[] { "OSSSSSSS OHHHHHHH OOOOOLLL", "OSSSSSSS OHHHHHHH OLLLLLLL", "SSSSSSSS HHHHHHHH OOOOOLLL" })
                 foreach (var blocchi in new Action<string[], string[], string[], string, string[]>[] {
                     Prediction.Blocchi, Prediction2.Blocchi, Prediction3.Blocchi, BBSP.Prediction.Blocchi })
                 {
                     string[] predic = Enumerable.Repeat("O", 12).ToArray();
-                    blocchi(Stati("OSSSSSSS"), Stati("OHHHHHHH"), Stati(loop), "MKTAYIAKQRQI", predic);
-                    Assert.DoesNotContain("O", predic.Skip(3).Take(7));
+                    string[] shl = stati.Split(' ');
+                    blocchi(Stati(shl[0]), Stati(shl[1]), Stati(shl[2]), "MKTAYIAKQRQI", predic);
+                    int inizio = shl[0].IndexOf('S');
+                    Assert.DoesNotContain("O", predic.Skip(2 + inizio).Take(8 - inizio));
                 }
         }
 
@@ -169,6 +180,15 @@ namespace Tests
                     punteggio[m](2, 21, m < 2 ? SH_SL : HL, predic, Stati(sottogruppi.Replace('x', "LHS"[m])));
                     Assert.Equal("x=x", string.Concat(new[] { 3, 9, 15 }.Select(p => predic[p] == predic[2] ? "=" : "x")));
                 }
+
+            //Un blocco SL che sceglie Loop: i sottogruppi H si confrontano con Loop (qui solo le triple: Prediction2 e 3 pesano anche le coppie)
+            foreach (var punteggioSL in new Action<int, int, string, string[], string[]>[] { Prediction.PunteggioSL, BBSP.Prediction.PunteggioSL })
+            {
+                string[] predic = Enumerable.Repeat("O", 24).ToArray();
+                punteggioSL(2, 21, "EPLTSAMYPLAGHMWFMQHKEPVN", predic, Stati(sottogruppi.Replace('x', 'H')));
+                Assert.Equal("Loop", predic[2]);
+                Assert.Equal("x=x", string.Concat(new[] { 3, 9, 15 }.Select(p => predic[p] == predic[2] ? "=" : "x")));
+            }
         }
 
         [Fact]
@@ -192,6 +212,30 @@ namespace Tests
             finally
             {
                 Ambiente.Query(pattern, string.Format(nascondi, "www", "WWW"));
+            }
+        }
+
+        [Fact]
+        public void Database_irraggiungibile_da_errore_di_connessione()
+        {
+            //Nessun server sulla porta 1: l'errore è quello della connessione, non di un comando su una connessione chiusa
+            var hcam = HCAM.Properties.Settings.Default;
+            var bbsp = BBSP.Properties.Settings.Default;
+            string pattern = hcam.PatternConnectionString, predizioni = hcam.PredizioniConnectionString;
+            hcam["PatternConnectionString"] = bbsp["PatternConnectionString"] = pattern.Replace("PORT=3306", "PORT=1");
+            hcam["PredizioniConnectionString"] = predizioni.Replace("PORT=3306", "PORT=1");
+            try
+            {
+                Assert.Throws<MySqlException>(() => Stampa.DataBase("TestStampa", "KLMNPQ", new string[2], new string[2], new string[2],
+                    new string[6], new string[6], new string[6]));
+                Assert.Throws<MySqlException>(() => Patterns.Strand(new double[5], new string[5]));
+                Assert.Throws<MySqlException>(() => Prediction.PunteggioSH(2, 6, "KLMNPQRS", new string[8], Stati("OOOOOO")));
+                Assert.Throws<MySqlException>(() => BBSP.Prediction.PunteggioSH(2, 6, "KLMNPQRS", new string[8], Stati("OOOOOO")));
+            }
+            finally
+            {
+                hcam["PatternConnectionString"] = bbsp["PatternConnectionString"] = pattern;
+                hcam["PredizioniConnectionString"] = predizioni;
             }
         }
 
