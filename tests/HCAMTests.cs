@@ -221,8 +221,9 @@ namespace Tests
             //Nessun server sulla porta 1: l'errore è quello della connessione, non di un comando su una connessione chiusa
             var hcam = HCAM.Properties.Settings.Default;
             var bbsp = BBSP.Properties.Settings.Default;
-            string pattern = hcam.PatternConnectionString, predizioni = hcam.PredizioniConnectionString;
-            hcam["PatternConnectionString"] = bbsp["PatternConnectionString"] = pattern.Replace("PORT=3306", "PORT=1");
+            string pattern = hcam.PatternConnectionString, predizioni = hcam.PredizioniConnectionString, patternBBSP = bbsp.PatternConnectionString;
+            hcam["PatternConnectionString"] = pattern.Replace("PORT=3306", "PORT=1");
+            bbsp["PatternConnectionString"] = patternBBSP.Replace("PORT=3306", "PORT=1");
             hcam["PredizioniConnectionString"] = predizioni.Replace("PORT=3306", "PORT=1");
             try
             {
@@ -234,7 +235,8 @@ namespace Tests
             }
             finally
             {
-                hcam["PatternConnectionString"] = bbsp["PatternConnectionString"] = pattern;
+                hcam["PatternConnectionString"] = pattern;
+                bbsp["PatternConnectionString"] = patternBBSP;
                 hcam["PredizioniConnectionString"] = predizioni;
             }
         }
